@@ -6,6 +6,25 @@ namespace QuanoDor.Droid
 	public partial class Resource
 	{
 		
+		public partial class Color
+		{
+			
+			public const int d9l00e = 2131099648;
+			
+			public const int e4e4e4 = 2131099649;
+			
+			public const int white_color = 2131099650;
+			
+			static Color()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Color()
+			{
+			}
+		}
+		
 		public partial class Dimension
 		{
 			
@@ -722,6 +741,10 @@ namespace QuanoDor.Droid
 			
 			public const int avd_show_password_3 = 2130837666;
 			
+			public const int ba_button_off = 2130837667;
+			
+			public const int ba_button_on = 2130837668;
+			
 			public const int background = 2130837590;
 			
 			public const int btn_corner = 2130837591;
@@ -739,6 +762,8 @@ namespace QuanoDor.Droid
 			public const int design_password_eye = 2130837597;
 			
 			public const int design_snackbar_background = 2130837598;
+			
+			public const int docicon = 2130837669;
 			
 			public const int drawer_logo = 2130837599;
 			
@@ -806,6 +831,8 @@ namespace QuanoDor.Droid
 			
 			public const int Icon = 2130837631;
 			
+			public const int imageicon = 2130837670;
+			
 			public const int leftcorner = 2130837632;
 			
 			public const int linear_bg = 2130837633;
@@ -838,6 +865,8 @@ namespace QuanoDor.Droid
 			
 			public const int password = 2130837645;
 			
+			public const int pdficon = 2130837671;
+			
 			public const int popup_background = 2130837646;
 			
 			public const int popup_textcolor = 2130837647;
@@ -864,12 +893,299 @@ namespace QuanoDor.Droid
 			
 			public const int tooltip_frame_light = 2130837658;
 			
+			public const int xlsicon = 2130837672;
+			
 			static Drawable()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
 			
 			private Drawable()
+			{
+			}
+		}
+		
+		public partial class Id
+		{
+			
+			public const int buy_sell = 2131492864;
+			
+			public const int buysell_left_pp_image = 2131492865;
+			
+			public const int buysell_left_pp_text = 2131492866;
+			
+			public const int buysell_left_pp_text_frame = 2131492867;
+			
+			public const int buysell_right_pp_image = 2131492868;
+			
+			public const int buysell_right_pp_text = 2131492869;
+			
+			public const int buysell_right_pp_text_frame = 2131492870;
+			
+			public const int cancel = 2131492871;
+			
+			public const int chat_message_file_right = 2131492872;
+			
+			public const int content_frame = 2131492873;
+			
+			public const int currency_pair = 2131492874;
+			
+			public const int delete_image = 2131492875;
+			
+			public const int download_buy_sell_left = 2131492876;
+			
+			public const int download_buy_sell_right = 2131492877;
+			
+			public const int drawer_layout = 2131492878;
+			
+			public const int end_price = 2131492879;
+			
+			public const int extension_file_left = 2131492880;
+			
+			public const int extension_file_right = 2131492881;
+			
+			public const int extension_image_left = 2131492882;
+			
+			public const int extension_image_right = 2131492883;
+			
+			public const int file_left_pp_image = 2131492884;
+			
+			public const int file_left_pp_text = 2131492885;
+			
+			public const int file_left_pp_text_frame = 2131492886;
+			
+			public const int file_right_pp_image = 2131492887;
+			
+			public const int file_right_pp_text = 2131492888;
+			
+			public const int file_right_pp_text_frame = 2131492889;
+			
+			public const int fileSecond = 2131492890;
+			
+			public const int framelayout = 2131492891;
+			
+			public const int image_left_pp_image = 2131492892;
+			
+			public const int image_left_pp_text = 2131492893;
+			
+			public const int image_left_pp_text_frame = 2131492894;
+			
+			public const int image_right_pp_image = 2131492895;
+			
+			public const int image_right_pp_text = 2131492896;
+			
+			public const int image_right_pp_text_frame = 2131492897;
+			
+			public const int iv_buysell_left = 2131492898;
+			
+			public const int iv_buysell_rightt = 2131492899;
+			
+			public const int ivBuySell = 2131492900;
+			
+			public const int llBottomView = 2131492901;
+			
+			public const int llBuySell = 2131492902;
+			
+			public const int llChatDisable = 2131492903;
+			
+			public const int login = 2131492904;
+			
+			public const int member_list = 2131492905;
+			
+			public const int mentor_list = 2131492906;
+			
+			public const int menu_filter_chat = 2131492907;
+			
+			public const int message_buy_sell = 2131492908;
+			
+			public const int messageTV = 2131492909;
+			
+			public const int name_user = 2131492910;
+			
+			public const int nav_help = 2131492911;
+			
+			public const int nav_host_fragment = 2131492912;
+			
+			public const int nav_logout = 2131492913;
+			
+			public const int navigation_help = 2131492914;
+			
+			public const int navigation_view = 2131492915;
+			
+			public const int noRecordFoundBuySell = 2131492916;
+			
+			public const int password = 2131492917;
+			
+			public const int photoFirst = 2131492918;
+			
+			public const int popup_item_all = 2131492919;
+			
+			public const int popup_item_buy_sell = 2131492920;
+			
+			public const int reciver_left_pp_image = 2131492921;
+			
+			public const int reciver_left_pp_text = 2131492922;
+			
+			public const int reciver_left_pp_text_frame = 2131492923;
+			
+			public const int recycler_view2 = 2131492924;
+			
+			public const int room_list = 2131492925;
+			
+			public const int sender_right_pp_image = 2131492926;
+			
+			public const int sender_right_pp_text = 2131492927;
+			
+			public const int sender_right_pp_text_frame = 2131492928;
+			
+			public const int sendThird = 2131492929;
+			
+			public const int start_price = 2131492930;
+			
+			public const int submit = 2131492931;
+			
+			public const int toolbar = 2131492932;
+			
+			public const int toolbar_chatroom = 2131492933;
+			
+			public const int tv_receiver_text_mes = 2131492934;
+			
+			public const int tv_sender_text_mes = 2131492935;
+			
+			public const int upload_image = 2131492936;
+			
+			public const int user_type = 2131492937;
+			
+			public const int userimage = 2131492938;
+			
+			public const int username = 2131492939;
+			
+			static Id()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Id()
+			{
+			}
+		}
+		
+		public partial class Layout
+		{
+			
+			public const int activity_main = 2130903040;
+			
+			public const int buy_sale_reciever = 2130903041;
+			
+			public const int buy_sale_sender = 2130903042;
+			
+			public const int buy_sell_view = 2130903043;
+			
+			public const int downloaded_file_view = 2130903044;
+			
+			public const int file_message_left_row_item = 2130903045;
+			
+			public const int file_message_right_row_item = 2130903046;
+			
+			public const int fragment_chatroom_view = 2130903047;
+			
+			public const int help_feedback_view = 2130903048;
+			
+			public const int image_message_left = 2130903049;
+			
+			public const int image_message_right = 2130903050;
+			
+			public const int image_reciver = 2130903051;
+			
+			public const int image_sender = 2130903052;
+			
+			public const int item_member = 2130903053;
+			
+			public const int item_mentor = 2130903054;
+			
+			public const int item_room = 2130903055;
+			
+			public const int layout_buysell_message_left_item = 2130903056;
+			
+			public const int layout_buysell_message_right_item = 2130903057;
+			
+			public const int login_view = 2130903058;
+			
+			public const int mentor_list_view = 2130903059;
+			
+			public const int menu_fragment = 2130903060;
+			
+			public const int messagetyperec = 2130903061;
+			
+			public const int messagetypesent = 2130903062;
+			
+			public const int nav_header = 2130903063;
+			
+			public const int popup_menu_dashboard_chat = 2130903064;
+			
+			public const int text_messagent = 2130903065;
+			
+			public const int text_messagerecive = 2130903066;
+			
+			public const int text_reciever_row_item = 2130903067;
+			
+			public const int text_sender_row_item = 2130903068;
+			
+			public const int time_layout = 2130903069;
+			
+			static Layout()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Layout()
+			{
+			}
+		}
+		
+		public partial class Menu
+		{
+			
+			public const int drawer_menu = 2131558400;
+			
+			public const int menu_dashboard_chat = 2131558401;
+			
+			static Menu()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Menu()
+			{
+			}
+		}
+		
+		public partial class Style
+		{
+			
+			public const int AlertDialogCustom = 2131623936;
+			
+			static Style()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style()
+			{
+			}
+		}
+		
+		public partial class Xml
+		{
+			
+			public const int provider_paths = 2131034112;
+			
+			static Xml()
+			{
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Xml()
 			{
 			}
 		}

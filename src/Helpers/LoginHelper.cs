@@ -58,7 +58,7 @@ namespace QuanoDor.Helpers
             CallWebService objWebService = new CallWebService();
             objWebService.SetResponseLisener(this);
 
-            object requestObject = RequestParameter.GetLoginContent(UserName, Password, pref.GetString(Constants.DeviceId), UserType);
+            var requestObject = RequestParameter.GetLoginContent(UserName, Password, pref.GetString(Constants.DeviceId), UserType);
             // The response comes back in OnSuccess under LoginServiceMessage.
             objWebService.WsCallPost(requestObject, "/api/login", LoginServiceMessage, true, false);
         }

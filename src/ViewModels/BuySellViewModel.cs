@@ -7,8 +7,6 @@ using Newtonsoft.Json.Linq;
 using QuanoDor.Helpers;
 using QuanoDor.Interfaces;
 using QuanoDor.Models;
-using QuanoDor.Views;
-using QuanoDor.Views.Settings;
 using QuanoDor.WebServices;
 using MvvmCross.Platform;
 using Acr.UserDialogs;
@@ -230,7 +228,7 @@ namespace QuanoDor.ViewModels
                     FileName = imageData.Item2;
                     CallWebService objWebService = new CallWebService();
                     objWebService.SetResponseLisener(this);
-                    object requestObject = RequestParameter.SocektUploadFile(imageData.Item1, imageData.Item2, true);
+                    var requestObject = RequestParameter.SocektUploadFile(imageData.Item1, imageData.Item2, true);
                     // The upload result arrives later in OnSuccess under the UploadFileService
                     // name.
                     objWebService.WsCallPostSocket(requestObject, "/user/file-upload", UploadFileService, true, true);

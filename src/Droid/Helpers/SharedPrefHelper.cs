@@ -2,7 +2,6 @@ using System;
 using Android.Content;
 using Android.Preferences;
 using Android.Support.V4.Content;
-using Android.Support.V4.OS;
 using Plugin.CurrentActivity;
 using QuanoDor.Interfaces;
 

@@ -35,7 +35,6 @@ using QuanoDor.Droid.Utils;
 using QuanoDor.Interfaces;
 using QuanoDor.Models;
 using QuanoDor.ViewModels;
-using ArrowKeyMovementMethod = Android.Text.Method.ArrowKeyMovementMethod;
 using Environment = Android.OS.Environment;
 using Object = Java.Lang.Object;
 

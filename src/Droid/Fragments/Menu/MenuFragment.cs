@@ -10,7 +10,6 @@ using Android.Widget;
 using Android.Util;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Droid.Support.V4;
-using QuanoDor.Droid.Adapters;
 using QuanoDor.Droid.Helpers;
 using QuanoDor.ViewModels;
 using System;
@@ -25,6 +24,8 @@ using Newtonsoft.Json.Linq;
 using MvvmCross.Platform;
 using QuanoDor.Interfaces;
 using MvvmCross.Droid.Views.Attributes;
+using MvvmCross.Core.Navigation;
+using QuanoDor.ViewModels.Settings;
 
 namespace QuanoDor.Droid.Fragments.Menu
 {
@@ -125,6 +126,8 @@ namespace QuanoDor.Droid.Fragments.Menu
             ((MainActivity)Activity).DrawerLayout.CloseDrawers();
 
             await Task.Delay(TimeSpan.FromMilliseconds(250));
+            if (itemId == Resource.Id.nav_help)
+                await Mvx.Resolve<IMvxNavigationService>().Navigate<SettingsViewModel>();
         }
 
 
