@@ -534,16 +534,18 @@ namespace Android.Support.Design.Widget
         }
     }
 
-    /// <summary>A message at the bottom of the screen for the duration given, in milliseconds.</summary>
+    /// <summary>A message at the bottom of its activity's screen for the duration given, in milliseconds.</summary>
     public class Snackbar
     {
         readonly string _text;
         readonly int _duration;
+        readonly Context _context;
 
         Snackbar(ICharSequence text, int duration, Context context)
         {
             _text = text.ToString();
             _duration = duration;
+            _context = context;
             View = new FrameLayout(context, null);
         }
 
@@ -558,7 +560,7 @@ namespace Android.Support.Design.Widget
 
         public void Show()
         {
-            Phone.Current.Snack = (_text, DateTime.UtcNow.AddMilliseconds(_duration));
+            Phone.Current.Snack = (_text, DateTime.UtcNow.AddMilliseconds(_duration), _context);
         }
     }
 }

@@ -216,14 +216,14 @@ namespace Device
         internal List<Intent> Opened { get; } = new List<Intent>();
         internal List<Dialog> Dialogs { get; } = new List<Dialog>();
         internal PopupWindow Popup { get; set; }
-        internal (string Text, DateTime Until) Snack { get; set; }
+        internal (string Text, DateTime Until, Context Owner) Snack { get; set; }
         internal Prompt Pending { get; private set; }
         internal event Action<Activity> ActivityShown;
         string GrantsFile => Path.Combine(DataDir, "permissions.txt");
 
         /// <summary>
         /// Starts the app as a new process would: its statics as at first load, an empty IoC
-        /// container, then its MainLauncher activity.
+        /// container, then its MainLauncher activity. The app's console output goes to logcat.
         /// </summary>
         public static Phone Start(Assembly app, string dataDir)
         {
@@ -231,6 +231,7 @@ namespace Device
             ResetStatics(app);
             Mvx.Reset();
             var phone = Current = new Phone(app, dataDir);
+            Console.SetOut(phone._logcat);
             phone.Ui.Invoke(() => phone.StartActivity(app.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true), null));
             phone.Settle();
             return phone;

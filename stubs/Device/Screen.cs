@@ -24,12 +24,11 @@ namespace Device
     {
         /// <summary>
         /// Starts the app and runs the commands read from input, one a line, printing the screen
-        /// after each. The app's own console output goes to the device's logcat.
+        /// after each.
         /// </summary>
         public static void RunConsole(Assembly app, string dataDir, TextReader input, TextWriter output)
         {
             var phone = Start(app, dataDir);
-            Console.SetOut(phone._logcat);
             output.WriteLine(phone.Screen());
             string line;
             while ((line = input.ReadLine()?.Trim()) != null && line != "quit")
@@ -85,7 +84,10 @@ namespace Device
                     Tap(words[0], words.Length > 1 ? int.Parse(words[1]) : (int?)null);
                     break;
                 case "type":
-                    Shown<EditText>(words[0]).Text = words.Length > 1 ? words[1] : "";
+                    var edit = Shown<EditText>(words[0]);
+                    if (!edit.Focusable || !edit.FocusableInTouchMode)
+                        throw new InvalidOperationException(words[0] + " takes no typing");
+                    edit.Text = words.Length > 1 ? words[1] : "";
                     break;
                 case "select":
                     var spinner = Shown<MvxSpinner>(words[0]);
@@ -268,7 +270,7 @@ namespace Device
             }
             if (Pending != null)
                 text.AppendLine("prompt: " + Pending.Title + (Pending.Pick != null ? " (pick PATH / cancel)" : " (allow / deny)"));
-            if (Snack.Until > DateTime.UtcNow)
+            if (Snack.Until > DateTime.UtcNow && Snack.Owner == top)
                 text.AppendLine("snackbar: " + Snack.Text);
             if (!Connected)
                 text.AppendLine("network: off");

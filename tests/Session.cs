@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using Device;
+using Newtonsoft.Json.Linq;
+using QuanoDor.Droid.Fragments.Chatroom;
+using QuanoDor.Droid.Views;
+using QuanoDor.ViewModels;
+using Quobject.SocketIoClientDotNet.Client;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace QuanoDor.Tests
+{
+    /// <summary>
+    /// The app on a new device, with the chat server stand-in (reached through HTTP_PROXY, as
+    /// stubs/chat-server/run.sh sets it) back at its seed data.
+    /// </summary>
+    public static class Session
+    {
+        static readonly HttpClient Http = new HttpClient();
+
+        public static string NewDataDir()
+        {
+            return Path.Combine(Path.GetTempPath(), "quanodor-tests", Guid.NewGuid().ToString("N"));
+        }
+
+        public static Phone Start(string dataDir = null)
+        {
+            Admin("reset");
+            return Phone.Start(typeof(App).Assembly, dataDir ?? NewDataDir());
+        }
+
+        /// <summary>Restarts the app on the same device, as a new process.</summary>
+        public static Phone Restart(this Phone phone)
+        {
+            return Phone.Start(typeof(App).Assembly, phone.DataDir);
+        }
+
+        public static Phone SignIn(string user = "ann", Phone phone = null)
+        {
+            phone = phone ?? Start();
+            phone.Step("type username " + user);
+            phone.Step("type password secret");
+            phone.Step("tap login");
+            phone.Wait("[0]");
+            return phone;
+        }
+
+        /// <summary>Signs in as ann, picks maria and opens a row of her members or rooms.</summary>
+        public static Phone OpenChat(string list, int row, string shown)
+        {
+            var phone = SignIn();
+            phone.Step("tap mentor_list 0");
+            phone.Wait("Traders");
+            phone.Step($"tap {list} {row}");
+            phone.Wait(shown);
+            return phone;
+        }
+
+        /// <summary>A command that must not fail nor crash the app; gives the screen after it.</summary>
+        public static string Step(this Phone phone, string command)
+        {
+            string screen = phone.Do(command);
+            Assert.False(screen.StartsWith("error:") || screen.Contains("crash:"), command + "\n" + screen);
+            return screen;
+        }
+
+        public static string Wait(this Phone phone, string text)
+        {
+            return phone.Step("wait " + text);
+        }
+
+        public static ChatroomViewModel Chat(this Phone phone)
+        {
+            return ((MainActivity)phone.TopActivity).SupportFragmentManager.Fragments.OfType<ChatroomViewFragment>().Single().ViewModel;
+        }
+
+        public static JToken Admin(string call, object body = null)
+        {
+            var url = "http://admin.example/admin/" + call;
+            var response = body == null && call == "last-seen" ? Http.GetAsync(url).Result
+                : Http.PostAsync(url, new StringContent(JObject.FromObject(body ?? new { }).ToString(), Encoding.UTF8, "application/json")).Result;
+            return JToken.Parse(response.Content.ReadAsStringAsync().Result);
+        }
+
+        public static string TempFile(string name, int size)
+        {
+            string path = Path.Combine(NewDataDir(), name);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllBytes(path, Enumerable.Repeat((byte)'x', size).ToArray());
+            return path;
+        }
+    }
+
+    /// <summary>Another user's client on the chat server: what it is sent, and what it sends.</summary>
+    public sealed class OtherSide : IDisposable
+    {
+        readonly Socket _socket = IO.Socket("http://chat.example:3000");
+        readonly List<JObject> _received = new List<JObject>();
+
+        public OtherSide(string userId, string mentorId)
+        {
+            var subscribed = new ManualResetEventSlim();
+            _socket.On("online-users-mobile", () => subscribed.Set());
+            _socket.On("new-message", data =>
+            {
+                lock (_received)
+                    _received.Add((JObject)data);
+            });
+            _socket.On(Socket.EVENT_CONNECT, () => _socket.Emit("subscribe-rooms",
+                new JObject { { "mentor", mentorId }, { "user_id", userId }, { "contacts", new JArray() }, { "mentors", new JArray(mentorId) } }));
+            Assert.True(subscribed.Wait(15000), "the other side could not subscribe");
+        }
+
+        public void Send(string id, string type, string text)
+        {
+            _socket.Emit("send-message", new JObject { { "id", id }, { "type", type }, { "message", text }, { "text", text },
+                { "timestamp", "2026-12-02T10:00:00.123Z" } });
+        }
+
+        /// <summary>Waits up to 15 s for a message that matches.</summary>
+        public JObject Received(Func<JObject, bool> match)
+        {
+            for (var end = DateTime.UtcNow.AddSeconds(15); DateTime.UtcNow < end; Thread.Sleep(50))
+                lock (_received)
+                    if (_received.FirstOrDefault(match) is JObject found)
+                        return found;
+            return null;
+        }
+
+        public void Dispose()
+        {
+            _socket.Disconnect();
+        }
+    }
+}
