@@ -118,6 +118,15 @@ namespace QuanoDor.Tests
             Assert.True(subscribed.Wait(15000), "the other side could not subscribe");
         }
 
+        public int Count
+        {
+            get
+            {
+                lock (_received)
+                    return _received.Count;
+            }
+        }
+
         public void Send(string id, string type, string text)
         {
             _socket.Emit("send-message", new JObject { { "id", id }, { "type", type }, { "message", text }, { "text", text },

@@ -52,11 +52,18 @@ namespace Device
 
         public bool IsUiThread => Thread.CurrentThread == _thread;
 
+        /// <summary>Once the app has quit, what is still posted to it is dropped.</summary>
         public void Post(Action action)
         {
             Interlocked.Increment(ref _pending);
-            if (!_queue.TryAdd(action))
+            try
+            {
+                _queue.Add(action);
+            }
+            catch (InvalidOperationException)
+            {
                 Interlocked.Decrement(ref _pending);
+            }
         }
 
         public override void Post(SendOrPostCallback d, object state)
