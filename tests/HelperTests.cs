@@ -7,6 +7,7 @@ using Android.Graphics;
 using MvvmCross.Platform;
 using Newtonsoft.Json.Linq;
 using QuanoDor.Droid.Helpers;
+using QuanoDor.Droid.Views;
 using QuanoDor.Helpers;
 using QuanoDor.Interfaces;
 using QuanoDor.ViewModels;
@@ -121,25 +122,25 @@ namespace QuanoDor.Tests
         }
 
         [Fact]
-        public void Counter_ticks_only_while_visible_and_stops_when_killed()
+        public void Main_screen_counter_ticks_while_shown_stops_when_covered_and_ends_with_the_screen()
         {
-            var model = new CountingViewModel();
-            SpinWait.SpinUntil(() => model.Counter == 1, 5000);
-            int start = model.Counter;
-            Thread.Sleep(1300);
-            Assert.Equal(start, model.Counter);
-            model.IsVisible(true);
+            var phone = Session.OpenChat("member_list", 1, "No record found.");
+            var main = ((MainActivity)phone.TopActivity).ViewModel;
+            int shown = main.Counter;
             Thread.Sleep(2300);
-            Assert.True(model.Counter >= start + 2);
-            model.KillMe();
-            Thread.Sleep(100);
-            int killed = model.Counter;
+            Assert.True(main.Counter >= shown + 2);
+            phone.Step("tap fileSecond");
+            int covered = main.Counter;
             Thread.Sleep(1300);
-            Assert.Equal(killed, model.Counter);
-        }
-
-        class CountingViewModel : BaseViewModel
-        {
+            Assert.Equal(covered, main.Counter);
+            phone.Step("deny");
+            Thread.Sleep(1300);
+            Assert.True(main.Counter > covered);
+            phone.Step("back");
+            Assert.StartsWith("== MentorListView ==", phone.Step("back"));
+            int closed = main.Counter;
+            Thread.Sleep(1300);
+            Assert.Equal(closed, main.Counter);
         }
     }
 }

@@ -1,13 +1,13 @@
 using System.Threading.Tasks;
 using MvvmCross.Core.Navigation;
-using MvvmCross.Core.ViewModels;
 
 namespace QuanoDor.ViewModels
 {
     /// <summary>
-    /// Host of the drawer menu and of the pages shown beside it (the chat room among them).
+    /// Host of the drawer menu and of the pages shown beside it (the chat room among them). Its
+    /// counter runs while MainActivity shows.
     /// </summary>
-    public class MainViewModel : MvxViewModel
+    public class MainViewModel : BaseViewModel
     {
         readonly IMvxNavigationService _navigationService;
 

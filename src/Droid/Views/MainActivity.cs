@@ -38,6 +38,24 @@ namespace QuanoDor.Droid.Views
 				ViewModel.ShowMenu();
 		}
 
+		protected override void OnResume()
+		{
+			base.OnResume();
+			ViewModel.IsVisible(true);
+		}
+
+		protected override void OnPause()
+		{
+			base.OnPause();
+			ViewModel.IsVisible(false);
+		}
+
+		protected override void OnDestroy()
+		{
+			base.OnDestroy();
+			ViewModel.KillMe();
+		}
+
 		protected override void OnActivityResult(int requestCode, Result resultCode, Intent intent)
 		{
 			base.OnActivityResult(requestCode, resultCode, intent);
