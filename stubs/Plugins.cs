@@ -74,14 +74,12 @@ namespace Plugin.FilePicker.Abstractions
     {
         public FileData(string filePath)
         {
-            FilePath = filePath;
             FileName = Path.GetFileName(filePath);
             DataArray = File.ReadAllBytes(filePath);
         }
 
         public byte[] DataArray { get; }
         public string FileName { get; }
-        public string FilePath { get; }
     }
 }
 

@@ -18,14 +18,14 @@ namespace QuanoDor.Tests
         [Fact]
         public void History_shows_sender_initials_or_picture_date_and_each_kind_of_message()
         {
-            string screen = Session.OpenChat("member_list", 0, "Going down").Screen();
+            var phone = Session.OpenChat("member_list", 0, "Going down");
             string bob = "bob | picture http://www.chatservice.example/images/bob.png | ";
-            Assert.Contains("[0] " + bob + Date("2026-12-01T08:00:00.038Z") + " | Hello Ann", screen);
-            Assert.Contains("[1] You | AN | " + Date("2026-12-01T08:01:00.075Z") + " | Hi Bob", screen);
-            Assert.Contains("[2] " + bob + Date("2026-12-01T08:02:00.112Z") + " | imageicon | chart.png", screen);
-            Assert.Contains("[3] You | AN | " + Date("2026-12-01T08:03:00.149Z") + " | pdficon | report.pdf", screen);
-            Assert.Contains("| EUR/USD | Buy | 1.10 | 1.12 | Going up | imageicon | ic_download", screen);
-            Assert.Contains("[5] You | AN | " + Date("2026-12-01T08:05:00.223Z") + " | GBP/USD | Sell | 1.30 | 1.25 | Going down", screen);
+            phone.Wait("[0] " + bob + Date("2026-12-01T08:00:00.038Z") + " | Hello Ann");
+            phone.Wait("[1] You | AN | " + Date("2026-12-01T08:01:00.075Z") + " | Hi Bob");
+            phone.Wait("[2] " + bob + Date("2026-12-01T08:02:00.112Z") + " | imageicon | chart.png");
+            phone.Wait("[3] You | AN | " + Date("2026-12-01T08:03:00.149Z") + " | pdficon | report.pdf");
+            phone.Wait("[4] " + bob + Date("2026-12-01T08:04:00.186Z") + " | EUR/USD | Buy | 1.10 | 1.12 | Going up | imageicon | ic_download");
+            phone.Wait("[5] You | AN | " + Date("2026-12-01T08:05:00.223Z") + " | GBP/USD | Sell | 1.30 | 1.25 | Going down");
         }
 
         [Fact]
@@ -89,7 +89,7 @@ namespace QuanoDor.Tests
             using (var bob = new OtherSide("12", "1"))
             {
                 bob.Send("11", "Contact", "are you there");
-                Assert.Contains("[6] bob | picture http://www.chatservice.example/images/bob.png | " + Date("2026-12-02T10:00:00.123Z") + " | are you there", phone.Wait("are you there"));
+                phone.Wait("[6] bob | picture http://www.chatservice.example/images/bob.png | " + Date("2026-12-02T10:00:00.123Z") + " | are you there");
                 bob.Send("5", "Group", "room news");
                 bob.Received(m => (string)m["message"] == "room news");
             }

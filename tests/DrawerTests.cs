@@ -42,8 +42,9 @@ namespace QuanoDor.Tests
         [Fact]
         public void Drawer_shows_the_picture_of_a_user_who_has_one()
         {
-            string screen = OpenDrawer("bob").Step("home");
-            Assert.Contains("userimage ImageView picture http://www.chatportal.example/images/bob.png", screen);
+            var phone = OpenDrawer("bob");
+            phone.Step("home");
+            string screen = phone.Wait("userimage ImageView picture http://www.chatportal.example/images/bob.png");
             Assert.DoesNotContain("name_user", screen);
         }
 

@@ -55,12 +55,12 @@ namespace QuanoDor.Tests
         }
 
         [Fact]
-        public void Upload_form_holds_the_file_and_marks_buy_sell_pictures()
+        public async System.Threading.Tasks.Task Upload_form_holds_the_file_and_marks_buy_sell_pictures()
         {
             var form = RequestParameter.SocektUploadFile(new MemoryStream(new byte[] { 1, 2, 3 }), "chart.png", true);
             var file = form.Single(p => p.Headers.ContentDisposition.Name == "file");
             Assert.Equal("chart.png", file.Headers.ContentDisposition.FileName);
-            Assert.Equal(new byte[] { 1, 2, 3 }, file.ReadAsByteArrayAsync().Result);
+            Assert.Equal(new byte[] { 1, 2, 3 }, await file.ReadAsByteArrayAsync());
             Assert.Equal("buysell", (string)Data(form)["message_type"]);
             Assert.Null(Data(RequestParameter.SocektUploadFile(new MemoryStream(), "a.pdf"))["message_type"]);
         }

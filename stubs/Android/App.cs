@@ -69,7 +69,6 @@ namespace Android.App
             Content = new FrameLayoutRoot(this);
         }
 
-        public Intent Intent { get; internal set; }
         public bool IsFinishing { get; internal set; }
         public View CurrentFocus => null;
 
@@ -167,11 +166,6 @@ namespace Android.App
         }
 
         public bool IsShowing => Phone.Current.Dialogs.Contains(this);
-
-        public void SetCancelable(bool flag)
-        {
-            Cancelable = flag;
-        }
 
         public void Show()
         {
@@ -306,10 +300,7 @@ namespace Android.Content
     {
         public DialogClickEventArgs(int which)
         {
-            Which = which;
         }
-
-        public int Which { get; }
     }
 
     [Flags]
@@ -531,10 +522,7 @@ namespace Android.Runtime
     {
         public RegisterAttribute(string name)
         {
-            Name = name;
         }
-
-        public string Name { get; }
     }
 
     [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue)]

@@ -203,9 +203,6 @@ namespace Android.Text.Style
     {
         public ForegroundColorSpan(Android.Graphics.Color color)
         {
-            ForegroundColor = color;
         }
-
-        public Android.Graphics.Color ForegroundColor { get; }
     }
 }

@@ -89,7 +89,6 @@ namespace Android.Support.V4.App
         }
 
         public IList<Fragment> Fragments => _added.ToList();
-        public int BackStackEntryCount => _backStack.Count;
 
         internal void Replace(int containerId, Fragment fragment, bool addToBackStack)
         {
@@ -278,11 +277,6 @@ namespace Android.Support.V4.Widget
         public void CloseDrawers()
         {
             Open = false;
-        }
-
-        public bool IsDrawerOpen(int gravity)
-        {
-            return Open;
         }
     }
 }

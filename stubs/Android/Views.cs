@@ -100,12 +100,7 @@ namespace Android.Views
 
             public LayoutParams(int width, int height)
             {
-                Width = width;
-                Height = height;
             }
-
-            public int Width { get; }
-            public int Height { get; }
         }
 
         public int ChildCount => Children.Count;
@@ -154,15 +149,10 @@ namespace Android.Views
             return new LayoutInflater(context);
         }
 
+        /// <summary>Builds the layout's views; attached to a root, the root is given back as Android does.</summary>
         public View Inflate(int resource, ViewGroup root)
         {
-            return Inflate(resource, root, root != null);
-        }
-
-        /// <summary>Builds the layout's views; attached to root, root is given back as Android does.</summary>
-        public View Inflate(int resource, ViewGroup root, bool attachToRoot)
-        {
-            return Layouts.Inflate(Context, resource, root, attachToRoot, null);
+            return Layouts.Inflate(Context, resource, root, root != null, null);
         }
     }
 

@@ -49,11 +49,6 @@ namespace MvvmCross.Platform
             throw new InvalidOperationException("Failed to resolve type " + type.FullName);
         }
 
-        public static bool CanResolve<T>()
-        {
-            return _registry.ContainsKey(typeof(T));
-        }
-
         public static object IocConstruct(Type type)
         {
             var ctor = type.GetConstructors().OrderByDescending(c => c.GetParameters().Length).First();

@@ -17,7 +17,6 @@ using Device;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Binding.Droid.BindingContext;
 using MvvmCross.Core.ViewModels;
-using MvvmCross.Droid.Support.V7.RecyclerView.ItemTemplates;
 using MvvmCross.Platform;
 
 namespace MvvmCross.Binding.BindingContext
@@ -45,7 +44,6 @@ namespace MvvmCross.Binding.Droid.BindingContext
 {
     public interface IMvxLayoutInflaterHolder
     {
-        LayoutInflater LayoutInflater { get; }
     }
 
     public interface IMvxAndroidBindingContext : IMvxBindingContext
@@ -72,7 +70,6 @@ namespace MvvmCross.Binding.Droid.BindingContext
         /// <summary>The context of the views it inflates; a fragment sets its activity here.</summary>
         internal Context Context { get; set; }
         public IMvxLayoutInflaterHolder LayoutInflaterHolder => this;
-        public LayoutInflater LayoutInflater => LayoutInflater.From(Context);
 
         public object DataContext
         {
@@ -323,7 +320,7 @@ namespace MvvmCross.Droid.Support.V7.RecyclerView
     }
 
     /// <summary>Rows from ItemsSource; a change of a collection that tells of changes redraws them.</summary>
-    public class MvxRecyclerAdapter : Android.Support.V7.Widget.RecyclerView.Adapter
+    public abstract class MvxRecyclerAdapter : Android.Support.V7.Widget.RecyclerView.Adapter
     {
         IEnumerable _itemsSource;
 
@@ -333,7 +330,6 @@ namespace MvvmCross.Droid.Support.V7.RecyclerView
         }
 
         public IMvxAndroidBindingContext BindingContext { get; }
-        public IMvxTemplateSelector ItemTemplateSelector { get; set; }
 
         public IEnumerable ItemsSource
         {
@@ -361,17 +357,6 @@ namespace MvvmCross.Droid.Support.V7.RecyclerView
             return _itemsSource.Cast<object>().ElementAt(viewPosition);
         }
 
-        public override int GetItemViewType(int position)
-        {
-            return ItemTemplateSelector?.GetItemViewType(GetItem(position)) ?? 0;
-        }
-
-        public override Android.Support.V7.Widget.RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
-        {
-            var context = new MvxAndroidBindingContext(parent.Context, BindingContext.LayoutInflaterHolder);
-            return new MvxRecyclerViewHolder(Layouts.Inflate(parent.Context, ItemTemplateSelector.GetItemLayoutId(viewType), parent, false, context), context);
-        }
-
         public override void OnBindViewHolder(Android.Support.V7.Widget.RecyclerView.ViewHolder holder, int position)
         {
             ((IMvxRecyclerViewHolder)holder).DataContext = GetItem(position);
@@ -381,13 +366,7 @@ namespace MvvmCross.Droid.Support.V7.RecyclerView
 
 namespace MvvmCross.Droid.Support.V7.RecyclerView.ItemTemplates
 {
-    public interface IMvxTemplateSelector
-    {
-        int GetItemViewType(object forItemObject);
-        int GetItemLayoutId(int fromViewType);
-    }
-
-    public abstract class MvxTemplateSelector<TItem> : IMvxTemplateSelector
+    public abstract class MvxTemplateSelector<TItem>
     {
         public int GetItemViewType(object forItemObject)
         {
