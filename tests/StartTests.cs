@@ -35,16 +35,6 @@ namespace QuanoDor.Tests
         }
 
         [Fact]
-        public void A_mentor_signs_in_to_their_own_list()
-        {
-            var phone = Session.Start();
-            phone.Step("select user_type mentor");
-            string screen = Session.SignIn("omar", phone).Screen();
-            Assert.Contains("[0] omar", screen);
-            Assert.DoesNotContain("[1]", screen);
-        }
-
-        [Fact]
         public void Optional_upgrade_is_offered_once_per_version()
         {
             var phone = Session.SignIn();

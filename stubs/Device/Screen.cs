@@ -45,15 +45,15 @@ namespace Device
         public string Do(string line)
         {
             var words = line.Trim().Split(' ', 2);
-            string error = null;
+            string argument = words.Length > 1 ? words[1] : "", error = null;
             if (words[0] == "wait")
             {
                 var end = DateTime.UtcNow.AddSeconds(15);
-                while (!Screen().Contains(words[1]))
+                while (!Screen().Contains(argument))
                 {
                     if (DateTime.UtcNow > end)
                     {
-                        error = "timed out waiting for " + words[1];
+                        error = "timed out waiting for " + argument;
                         break;
                     }
                     Thread.Sleep(50);
@@ -63,7 +63,7 @@ namespace Device
             {
                 try
                 {
-                    Ui.Invoke(() => Execute(words[0], words.Length > 1 ? words[1] : ""));
+                    Ui.Invoke(() => Execute(words[0], argument));
                 }
                 catch (Exception e)
                 {

@@ -264,34 +264,15 @@ namespace MvvmCross.Core.ViewModels
         public abstract void Prepare(TParameter parameter);
     }
 
-    public class MvxCommand : ICommand
+    public class MvxCommand : MvxCommand<object>
     {
-        readonly Action _execute;
-
-        public MvxCommand(Action execute)
+        public MvxCommand(Action execute) : base(parameter => execute())
         {
-            _execute = execute;
-        }
-
-        public event EventHandler CanExecuteChanged
-        {
-            add { }
-            remove { }
-        }
-
-        public bool CanExecute(object parameter)
-        {
-            return true;
-        }
-
-        public void Execute(object parameter)
-        {
-            _execute();
         }
 
         public void Execute()
         {
-            _execute();
+            Execute(null);
         }
     }
 
