@@ -98,6 +98,7 @@ namespace QuanoDor.Tests
             Assert.Contains("[0] Traders | 1", phone.Wait("Traders | 1"));
             phone.Step("tap room_list 0");
             phone.Wait("room news");
+            phone.Subscribed();
             phone.Step("back");
             phone.Step("back");
             Assert.Contains("[0] Traders | 0", phone.Screen());
@@ -150,8 +151,8 @@ namespace QuanoDor.Tests
             phone.Step("type end_price 1.2");
             Assert.Contains("snackbar: Message is required.", phone.Step("tap submit"));
             phone.Step("tap upload_image");
-            string screen = phone.Step("pick " + Session.TempFile("idea.png", 10));
-            Assert.Contains("upload_image Button 'idea.png'", screen);
+            phone.Step("pick " + Session.TempFile("idea.png", 10));
+            phone.Wait("upload_image Button 'idea.png'");
             Assert.Contains("dialog: Alert: Are you sure you want to delete image ? [ok: Yes] [cancel: No]", phone.Step("tap delete_image"));
             Assert.Contains("delete_image ImageView", phone.Step("cancel"));
             phone.Step("tap delete_image");
@@ -177,7 +178,8 @@ namespace QuanoDor.Tests
             phone.Step("allow");
             Assert.StartsWith("== opened: VIEW content://quanodor.droid.provider/external/report.pdf application/pdf ==", phone.Wait("opened"));
             phone.Step("back");
-            Assert.StartsWith("== opened: VIEW content://quanodor.droid.provider/external/chart.png image/jpeg ==", phone.Step("tap recycler_view2 4"));
+            phone.Step("tap recycler_view2 4");
+            Assert.StartsWith("== opened: VIEW content://quanodor.droid.provider/external/chart.png image/jpeg ==", phone.Wait("chart.png image/jpeg"));
             string file = Path.Combine(phone.DataDir, "sdcard", "chart.png");
             Assert.Equal(File.ReadAllBytes("../../../../stubs/chat-server/files/chart.png"), File.ReadAllBytes(file));
             Assert.DoesNotContain("ic_download", phone.Step("back"));
@@ -205,7 +207,7 @@ namespace QuanoDor.Tests
             Session.Admin("subscription", new { mentor_id = 1, user_id = 12, status = 1, private_status = 0, buysell_status = 1 });
             Assert.DoesNotContain("llBottomView", phone.Wait("llChatDisable"));
             Session.Admin("group", new { mentor_id = 1, room_id = 5, status = 0 });
-            phone.Wait("llChatDisable");
+            System.Threading.SpinWait.SpinUntil(() => MentorListViewModel.MembersRootObj.ChatRoomsList.Single(r => r.room_id == "5").status == "0", 5000);
             Assert.Equal("0", MentorListViewModel.MembersRootObj.ChatRoomsList.Single(r => r.room_id == "5").status);
             Session.Admin("subscription", new { mentor_id = 2, user_id = 11, status = 0, private_status = 1, buysell_status = 1 });
             System.Threading.SpinWait.SpinUntil(() => MentorListViewModel.Items.Count == 1, 5000);
@@ -220,7 +222,6 @@ namespace QuanoDor.Tests
         public void Online_users_event_reports_the_open_chat_as_last_seen()
         {
             Session.OpenChat("member_list", 0, "Going down");
-            System.Threading.SpinWait.SpinUntil(() => Session.Admin("last-seen")["data"].Any(), 5000);
             var seen = (JObject)Session.Admin("last-seen")["data"].Single();
             Assert.Equal(("11", "12", "Contact"), ((string)seen["user_id"], (string)seen["id"], (string)seen["type"]));
         }

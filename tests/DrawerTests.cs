@@ -16,10 +16,7 @@ namespace QuanoDor.Tests
     {
         static Device.Phone OpenDrawer(string user)
         {
-            var phone = Session.SignIn(user);
-            phone.Step("tap mentor_list 0");
-            phone.Wait("Traders");
-            phone.Step("tap room_list 0");
+            var phone = Session.OpenChat("room_list", 0, "Note 55", user);
             phone.Wait("nav ic_menu");
             return phone;
         }
@@ -55,8 +52,9 @@ namespace QuanoDor.Tests
             phone.Step("back");
             var shown = Help(phone);
             phone.Step("home");
-            string screen = phone.Step("tap navigation_view 0").Replace("\r", "");
-            Assert.NotSame(shown, Help(phone));
+            phone.Step("tap navigation_view 0");
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => Help(phone) != shown, 5000));
+            string screen = phone.Screen().Replace("\r", "");
             Assert.DoesNotContain("drawer:", screen);
             Assert.Contains("nav ic_menu\nnavigation_help FrameLayout\n  'Help & Feedback'\ncontent_frame FrameLayout\n", screen);
         }

@@ -127,19 +127,19 @@ namespace QuanoDor.Tests
             var phone = Session.OpenChat("member_list", 1, "No record found.");
             var main = ((MainActivity)phone.TopActivity).ViewModel;
             int shown = main.Counter;
-            Thread.Sleep(2300);
-            Assert.True(main.Counter >= shown + 2);
+            Assert.True(SpinWait.SpinUntil(() => main.Counter >= shown + 2, 5000));
             phone.Step("tap fileSecond");
+            Thread.Sleep(500);
             int covered = main.Counter;
-            Thread.Sleep(1300);
+            Thread.Sleep(1500);
             Assert.Equal(covered, main.Counter);
             phone.Step("deny");
-            Thread.Sleep(1300);
-            Assert.True(main.Counter > covered);
+            Assert.True(SpinWait.SpinUntil(() => main.Counter > covered, 5000));
             phone.Step("back");
             Assert.StartsWith("== MentorListView ==", phone.Step("back"));
+            Thread.Sleep(500);
             int closed = main.Counter;
-            Thread.Sleep(1300);
+            Thread.Sleep(1500);
             Assert.Equal(closed, main.Counter);
         }
     }

@@ -52,14 +52,27 @@ namespace QuanoDor.Tests
             return phone;
         }
 
-        /// <summary>Signs in as ann, picks maria and opens a row of her members or rooms.</summary>
-        public static Phone OpenChat(string list, int row, string shown)
+        /// <summary>Signs in, picks maria and opens a row of her members or rooms, once subscribed.</summary>
+        public static Phone OpenChat(string list, int row, string shown, string user = "ann")
         {
-            var phone = SignIn();
+            var phone = SignIn(user);
             phone.Step("tap mentor_list 0");
             phone.Wait("Traders");
             phone.Step($"tap {list} {row}");
             phone.Wait(shown);
+            return phone.Subscribed();
+        }
+
+        /// <summary>
+        /// Waits until the open chat room has subscribed on its socket (the server then has its
+        /// set-last-seen), so that it neither misses what is sent to it nor is left while connecting.
+        /// </summary>
+        public static Phone Subscribed(this Phone phone)
+        {
+            var user = (string)JObject.Parse(File.ReadAllText(Path.Combine(phone.DataDir, "shared_prefs.json")))["UserProfileData"];
+            string userId = (string)JObject.Parse(user)["user_id"], chatId = phone.Chat().SelectedId;
+            for (var end = DateTime.UtcNow.AddSeconds(15); !Admin("last-seen")["data"].Any(e => (string)e["user_id"] == userId && (string)e["id"] == chatId); Thread.Sleep(100))
+                Assert.True(DateTime.UtcNow < end, "the chat room did not subscribe");
             return phone;
         }
 

@@ -26,7 +26,8 @@ namespace QuanoDor.Tests
             phone.Step("type username ann");
             Assert.Contains("snackbar: Password cannot be blank.", phone.Step("tap login"));
             phone.Step("type password wrong");
-            Assert.Contains("snackbar: Invalid username or password.", phone.Step("tap login"));
+            phone.Step("tap login");
+            phone.Wait("snackbar: Invalid username or password.");
             phone.Step("type password secret");
             phone.Step("tap login");
             string screen = phone.Wait("[0] maria");
@@ -41,7 +42,8 @@ namespace QuanoDor.Tests
             Session.Admin("version", new { android_version = "1.1", is_mandetory = "N" });
             phone = phone.Restart();
             Assert.Contains("[ok: OK] [cancel: Cancel]", phone.Wait("New BrasaVel application upgrade available."));
-            Assert.Contains("[1] omar", phone.Step("cancel"));
+            phone.Step("cancel");
+            phone.Wait("[1] omar");
             phone = phone.Restart();
             Assert.DoesNotContain("upgrade", phone.Wait("[1] omar"));
             Session.Admin("version", new { android_version = "1.2", is_mandetory = "N" });
@@ -73,11 +75,12 @@ namespace QuanoDor.Tests
             Assert.Contains("[0] bob | 0", screen);
             Assert.Contains("[1] News | 0", screen);
             Assert.Contains("toolbar Toolbar 'bob'", phone.Step("tap member_list 0"));
+            phone.Subscribed();
             Assert.Equal(("12", "Contact", "1", "[\"12\",\"13\"]"), (phone.Chat().SelectedId, phone.Chat().Type, phone.Chat().MentorId, phone.Chat().getJsonArray.ToString(Newtonsoft.Json.Formatting.None)));
             phone.Step("back");
             phone.Step("back");
             Assert.Contains("toolbar Toolbar 'News'", phone.Step("tap room_list 1"));
-            Assert.Equal(("6", "Group"), (phone.Chat().SelectedId, phone.Chat().Type));
+            Assert.Equal(("6", "Group"), (phone.Subscribed().Chat().SelectedId, phone.Chat().Type));
         }
 
         [Fact]

@@ -458,7 +458,7 @@ namespace Android.OS
 
         public bool PostDelayed(Action action, long delayMillis)
         {
-            Task.Delay((int)delayMillis).ContinueWith(_ => _looper.Post(action));
+            _looper.PostDelayed(action, (int)delayMillis);
             return true;
         }
     }

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using DiagnosticListener = System.Diagnostics.DiagnosticListener;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -11,6 +12,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Text.Json;
 using System.Threading;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -28,6 +30,7 @@ namespace Device
     {
         readonly BlockingCollection<Action> _queue = new BlockingCollection<Action>();
         readonly Thread _thread;
+        volatile bool _stopped;
         int _pending;
         long _lastRun = Environment.TickCount64;
 
@@ -38,7 +41,11 @@ namespace Device
                 SetSynchronizationContext(this);
                 foreach (var action in _queue.GetConsumingEnumerable())
                 {
-                    try { action(); }
+                    try
+                    {
+                        if (!_stopped)
+                            action();
+                    }
                     catch (Exception e) { crash(e); }
                     finally
                     {
@@ -81,6 +88,17 @@ namespace Device
             return this;
         }
 
+        /// <summary>Posts the action after a delay; until then the thread counts as having work to do.</summary>
+        public void PostDelayed(Action action, int delayMillis)
+        {
+            Interlocked.Increment(ref _pending);
+            Task.Delay(delayMillis).ContinueWith(_ =>
+            {
+                Post(action);
+                Interlocked.Decrement(ref _pending);
+            });
+        }
+
         /// <summary>Runs the action on the UI thread and waits for it; its exception is thrown here.</summary>
         public void Invoke(Action action)
         {
@@ -89,6 +107,8 @@ namespace Device
                 action();
                 return;
             }
+            if (_stopped)
+                throw new InvalidOperationException("the app has quit");
             Exception error = null;
             using (var done = new ManualResetEventSlim())
             {
@@ -104,18 +124,64 @@ namespace Device
                 ExceptionDispatchInfo.Capture(error).Throw();
         }
 
-        /// <summary>Waits until the thread has had nothing to do for quietMs (at most maxMs in all).</summary>
+        /// <summary>
+        /// Waits until the thread has had nothing to do, and no web request of the app (but the
+        /// socket's polling) was under way, for quietMs; at most maxMs in all.
+        /// </summary>
         internal void WaitQuiet(int quietMs, int maxMs)
         {
-            long end = Environment.TickCount64 + maxMs;
-            while (Environment.TickCount64 < end
-                && (Volatile.Read(ref _pending) > 0 || Environment.TickCount64 - Interlocked.Read(ref _lastRun) < quietMs))
-                Thread.Sleep(20);
+            long end = Environment.TickCount64 + maxMs, quietSince = Environment.TickCount64;
+            while (Environment.TickCount64 < end && Environment.TickCount64 - quietSince < quietMs)
+            {
+                Thread.Sleep(10);
+                if (Volatile.Read(ref _pending) > 0 || WebRequests.InFlight > 0)
+                    quietSince = Environment.TickCount64;
+                quietSince = Math.Max(quietSince, Interlocked.Read(ref _lastRun));
+            }
         }
 
+        /// <summary>Nothing more runs, not even what was posted already, as when a process ends.</summary>
         internal void Stop()
         {
+            _stopped = true;
             _queue.CompleteAdding();
+        }
+    }
+
+    /// <summary>Counts the web requests under way, as HttpClient reports them to its diagnostic listener.</summary>
+    internal sealed class WebRequests : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>
+    {
+        static int _inFlight;
+        static IDisposable _watching;
+
+        internal static void Watch()
+        {
+            _watching = _watching ?? DiagnosticListener.AllListeners.Subscribe(new WebRequests());
+        }
+
+        public static int InFlight => Volatile.Read(ref _inFlight);
+
+        public void OnNext(DiagnosticListener listener)
+        {
+            if (listener.Name == "HttpHandlerDiagnosticListener")
+                listener.Subscribe(this);
+        }
+
+        public void OnNext(KeyValuePair<string, object> e)
+        {
+            if (e.Key != "System.Net.Http.HttpRequestOut.Start" && e.Key != "System.Net.Http.HttpRequestOut.Stop")
+                return;
+            var request = (System.Net.Http.HttpRequestMessage)e.Value.GetType().GetProperty("Request").GetValue(e.Value);
+            if (!request.RequestUri.AbsolutePath.StartsWith("/socket.io/"))
+                Interlocked.Add(ref _inFlight, e.Key.EndsWith("Start") ? 1 : -1);
+        }
+
+        public void OnCompleted()
+        {
+        }
+
+        public void OnError(Exception error)
+        {
         }
     }
 
@@ -186,6 +252,7 @@ namespace Device
         readonly Dictionary<Type, object> _singles = new Dictionary<Type, object>();
         readonly HashSet<string> _granted, _deniedBefore = new HashSet<string>();
         readonly TextWriter _logcat;
+        bool _quitting;
 
         Phone(Assembly app, string dataDir)
         {
@@ -235,6 +302,10 @@ namespace Device
         public static Phone Start(Assembly app, string dataDir)
         {
             Current?.Quit();
+            WebRequests.Watch();
+            // The socket.io client polls with blocking calls; the phone has threads to spare for them.
+            ThreadPool.GetMinThreads(out int workers, out int ports);
+            ThreadPool.SetMinThreads(Math.Max(workers, 64), ports);
             ResetStatics(app);
             Mvx.Reset();
             var phone = Current = new Phone(app, dataDir);
@@ -262,11 +333,12 @@ namespace Device
             }
         }
 
-        /// <summary>Finishes every activity, top first, and stops the UI thread.</summary>
+        /// <summary>Finishes every activity, top first, none shown again on the way, and stops the UI thread.</summary>
         public void Quit()
         {
             Ui.Invoke(() =>
             {
+                _quitting = true;
                 while (TopActivity != null)
                     Finish(TopActivity);
             });
@@ -282,7 +354,7 @@ namespace Device
 
         internal void Settle()
         {
-            Ui.WaitQuiet(300, 10000);
+            Ui.WaitQuiet(150, 5000);
         }
 
         internal T Single<T>(Func<T> make)
@@ -310,6 +382,7 @@ namespace Device
             var below = TopActivity;
             if (below != null)
                 Pause(below);
+            Logcat("I", "ActivityManager", "START " + type.Name);
             var activity = (Activity)Activator.CreateInstance(type);
             if (activity is IMvxView view)
                 view.ViewModel = viewModel;
@@ -343,7 +416,7 @@ namespace Device
 
         void ResumeTop()
         {
-            if (TopActivity != null)
+            if (TopActivity != null && !_quitting)
                 Resume(TopActivity);
         }
 
@@ -351,6 +424,7 @@ namespace Device
         {
             if (activity.IsFinishing)
                 return;
+            Logcat("I", "ActivityManager", "FINISH " + activity.GetType().Name);
             Pause(activity);
             activity.IsFinishing = true;
             Activities.Remove(activity);

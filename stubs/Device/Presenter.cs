@@ -36,6 +36,7 @@ namespace Device
         }
 
         public Activity Activity => _phone.TopActivity;
+        public bool IsUiThread => _phone.Ui.IsUiThread;
 
         public bool RequestMainThreadAction(Action action, bool maskExceptions = true)
         {

@@ -186,12 +186,17 @@ namespace MvvmCross.Core.ViewModels
     {
     }
 
+    /// <summary>Dispatches to the UI thread of the start of the app it was made in.</summary>
     public abstract class MvxMainThreadDispatchingObject
     {
+        readonly IMvxMainThreadDispatcher _dispatcher = Phone.Current?.Presenter;
+
         protected void InvokeOnMainThread(Action action)
         {
-            Mvx.Resolve<IMvxMainThreadDispatcher>().RequestMainThreadAction(action);
+            (_dispatcher ?? Mvx.Resolve<IMvxMainThreadDispatcher>()).RequestMainThreadAction(action);
         }
+
+        internal bool OnMainThread => (_dispatcher as Presenter)?.IsUiThread ?? true;
     }
 
     /// <summary>Property changes are raised on the UI thread, whichever thread makes them.</summary>
@@ -207,7 +212,7 @@ namespace MvvmCross.Core.ViewModels
         public void RaisePropertyChanged(string propertyName)
         {
             void Raise() => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-            if (Phone.Current == null || Phone.Current.Ui.IsUiThread)
+            if (OnMainThread)
                 Raise();
             else
                 InvokeOnMainThread(Raise);
