@@ -232,7 +232,6 @@ namespace QuanoDor.Tests
             var phone = Session.OpenChat("member_list", 1, "No record found.");
             var chat = phone.Chat();
             var socket = chat.socket;
-            phone.Wait("nav ic_menu");
             phone.Step("home");
             Assert.StartsWith("== LoginView ==", phone.Step("tap navigation_view 1"));
             Assert.False(chat.IsScoketConnected);

@@ -16,9 +16,7 @@ namespace QuanoDor.Tests
     {
         static Device.Phone OpenDrawer(string user)
         {
-            var phone = Session.OpenChat("room_list", 0, "Note 55", user);
-            phone.Wait("nav ic_menu");
-            return phone;
+            return Session.OpenChat("room_list", 0, "Note 55", user);
         }
 
         [Fact]

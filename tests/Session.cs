@@ -64,11 +64,14 @@ namespace QuanoDor.Tests
         }
 
         /// <summary>
-        /// Waits until the open chat room has subscribed on its socket (the server then has its
-        /// set-last-seen), so that it neither misses what is sent to it nor is left while connecting.
+        /// Waits until the chat room's screen has settled: Help &amp; Feedback shown beside it (a
+        /// quarter of a second after MainActivity is made) and the room subscribed on its socket
+        /// (the server then has its set-last-seen). So it misses nothing sent to it, and is not left
+        /// while those are still under way.
         /// </summary>
         public static Phone Subscribed(this Phone phone)
         {
+            phone.Wait("nav ic_menu");
             var user = (string)JObject.Parse(File.ReadAllText(Path.Combine(phone.DataDir, "shared_prefs.json")))["UserProfileData"];
             string userId = (string)JObject.Parse(user)["user_id"], chatId = phone.Chat().SelectedId;
             for (var end = DateTime.UtcNow.AddSeconds(15); !Admin("last-seen")["data"].Any(e => (string)e["user_id"] == userId && (string)e["id"] == chatId); Thread.Sleep(100))
@@ -111,10 +114,10 @@ namespace QuanoDor.Tests
         }
     }
 
-    /// <summary>Another user's client on the chat server: what it is sent, and what it sends.</summary>
+    /// <summary>Another user's client on the chat server, on a connection of its own: what it is sent, and what it sends.</summary>
     public sealed class OtherSide : IDisposable
     {
-        readonly Socket _socket = IO.Socket("http://chat.example:3000");
+        readonly Socket _socket = IO.Socket("http://chat.example:3000", new IO.Options { ForceNew = true });
         readonly List<JObject> _received = new List<JObject>();
 
         public OtherSide(string userId, string mentorId)
