@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using DiagnosticListener = System.Diagnostics.DiagnosticListener;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -17,11 +16,12 @@ using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
-using Environment = System.Environment;
 using Android.Support.V4.App;
 using Android.Widget;
 using MvvmCross.Core.ViewModels;
 using MvvmCross.Platform;
+using DiagnosticListener = System.Diagnostics.DiagnosticListener;
+using Environment = System.Environment;
 
 namespace Device
 {
@@ -58,6 +58,7 @@ namespace Device
         }
 
         public bool IsUiThread => Thread.CurrentThread == _thread;
+        internal bool Stopped => _stopped;
 
         /// <summary>Once the app has quit, what is still posted to it is dropped.</summary>
         public void Post(Action action)
@@ -336,6 +337,8 @@ namespace Device
         /// <summary>Finishes every activity, top first, none shown again on the way, and stops the UI thread.</summary>
         public void Quit()
         {
+            if (Ui.Stopped)
+                return;
             Ui.Invoke(() =>
             {
                 _quitting = true;

@@ -15,8 +15,8 @@ using Android.Support.V7.App;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
-using Environment = System.Environment;
 using MvvmCross.Binding.Droid.Views;
+using Environment = System.Environment;
 
 namespace Device
 {
