@@ -10,7 +10,6 @@ using QuanoDor.Droid.Helpers;
 using QuanoDor.Droid.Views;
 using QuanoDor.Helpers;
 using QuanoDor.Interfaces;
-using QuanoDor.ViewModels;
 using QuanoDor.WebServices;
 using Xunit;
 
