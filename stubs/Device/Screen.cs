@@ -270,7 +270,7 @@ namespace Device
             }
             if (Pending != null)
                 text.AppendLine("prompt: " + Pending.Title + (Pending.Pick != null ? " (pick PATH / cancel)" : " (allow / deny)"));
-            if (Snack.Until > DateTime.UtcNow && Snack.Owner == top)
+            if (Snack.Until > DateTime.UtcNow && Snack.Owner == top && Opened.Count == 0)
                 text.AppendLine("snackbar: " + Snack.Text);
             if (!Connected)
                 text.AppendLine("network: off");
