@@ -171,14 +171,13 @@ namespace MvvmCross.Core.ViewModels
         void Start(object hint = null);
     }
 
+    /// <summary>Navigation parameters in bundle form; the app passes none this way.</summary>
     public interface IMvxBundle
     {
-        IDictionary<string, string> Data { get; }
     }
 
     public class MvxBundle : IMvxBundle
     {
-        public IDictionary<string, string> Data { get; } = new Dictionary<string, string>();
     }
 
     public abstract class MvxPresentationHint
