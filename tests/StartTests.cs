@@ -46,6 +46,14 @@ namespace QuanoDor.Tests
             phone.Wait("[1] omar");
             phone = phone.Restart();
             Assert.DoesNotContain("upgrade", phone.Wait("[1] omar"));
+            phone.Step("tap mentor_list 0");
+            phone.Wait("Traders");
+            phone.Step("tap member_list 0");
+            phone.Subscribed().Step("home");
+            phone.Step("tap navigation_view 1");
+            string screen = Session.SignIn(phone: phone).Wait("[1] omar");
+            Assert.StartsWith("== MentorListView ==", screen);
+            Assert.DoesNotContain("progress:", screen);
             Session.Admin("version", new { android_version = "1.2", is_mandetory = "N" });
             phone = phone.Restart();
             phone.Wait("upgrade available");

@@ -113,17 +113,18 @@ namespace QuanoDor.Helpers
                         {
                             // The optional prompt appears once per server version. The version is
                             // stored before asking, so after Cancel it is not offered again until
-                            // androidVersion changes.
+                            // androidVersion changes. A login from the login screen for a version
+                            // already offered asks nothing and goes on as after Cancel.
                             string sharedPrefVersion = "";
                             Console.WriteLine("sharedPrefVersion:---" + sharedPrefVersion);
                             if (pref.IsContains(Constants.SharedPreferenceVersion))
                             {
                                 sharedPrefVersion = pref.GetString(Constants.SharedPreferenceVersion);
                             }
-                            if (sharedPrefVersion != androidVersion)
+                            if (sharedPrefVersion != androidVersion || LoginViewModel.IsFromLogin)
                             {
                                 pref.PutString(Constants.SharedPreferenceVersion, androidVersion);
-                                bool itemSelected = await Mvx.Resolve<IUserDialogs>().ConfirmAsync("New BrasaVel application upgrade available. Kindly upgrade it to latest version.", "Alert!", "OK", "Cancel");
+                                bool itemSelected = sharedPrefVersion != androidVersion && await Mvx.Resolve<IUserDialogs>().ConfirmAsync("New BrasaVel application upgrade available. Kindly upgrade it to latest version.", "Alert!", "OK", "Cancel");
                                 Activity activity = Mvx.Resolve<IMvxAndroidCurrentTopActivity>().Activity;
                                 if (itemSelected)
                                 {
