@@ -1,6 +1,7 @@
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace QuanoDor.Tests
@@ -103,11 +104,14 @@ namespace QuanoDor.Tests
             var proxy = HttpClient.DefaultProxy;
             var silent = new TcpListener(IPAddress.Loopback, 0);
             silent.Start();
+            // Every connection is closed once the loader was seen, a chat room's socket left polling by an earlier test's phone included.
+            var seen = new TaskCompletionSource();
+            Task.Run(() => { try { for (;;) { var client = silent.AcceptTcpClient(); seen.Task.ContinueWith(_ => client.Close()); } } catch (SocketException) { } });
             HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)silent.LocalEndpoint).Port);
             try
             {
                 Assert.Contains("progress: Loading...", phone.Step("ok"));
-                silent.AcceptTcpClient().Close();
+                seen.SetResult();
                 Assert.Contains("dialog: Alert!: Something went wrong. [ok: Try Again] [cancel: Cancel]", phone.Wait("Something went wrong."));
             }
             finally
