@@ -98,7 +98,12 @@ namespace QuanoDor.Tests
             Assert.Contains("[0] Traders | 1", phone.Wait("Traders | 1"));
             phone.Step("tap room_list 0");
             phone.Wait("room news");
-            phone.Subscribed();
+            using (var stranger = new OtherSide("99", "1"))
+            {
+                phone.Subscribed();
+                stranger.Send("5", "Group", "from no member");
+                Assert.Contains("] " + Date("2026-12-02T10:00:00.123Z") + " | from no member", phone.Wait("from no member"));
+            }
             phone.Step("back");
             phone.Step("back");
             Assert.Contains("[0] Traders | 0", phone.Screen());
@@ -146,6 +151,8 @@ namespace QuanoDor.Tests
             Assert.Contains("snackbar: End Price is required.", phone.Step("tap submit"));
             phone.Step("type end_price 300");
             Assert.Contains("snackbar: Start price cannot be more than 200.", phone.Step("tap submit"));
+            phone.Step("type start_price abc");
+            Assert.Contains("snackbar: Start price cannot be more than 200.", phone.Step("tap submit"));
             phone.Step("type start_price 1.1");
             Assert.Contains("snackbar: End price cannot be more than 200.", phone.Step("tap submit"));
             phone.Step("type end_price 1.2");
@@ -174,9 +181,13 @@ namespace QuanoDor.Tests
         public void Attachment_is_downloaded_once_and_opened_in_a_viewer()
         {
             var phone = Session.OpenChat("member_list", 0, "Going down");
-            phone.Step("tap recycler_view2 3");
-            phone.Step("allow");
-            Assert.StartsWith("== opened: VIEW content://quanodor.droid.provider/external/report.pdf application/pdf ==", phone.Wait("opened"));
+            using (var requests = new Requests())
+            {
+                phone.Step("tap recycler_view2 3");
+                phone.Step("allow");
+                Assert.StartsWith("== opened: VIEW content://quanodor.droid.provider/external/report.pdf application/pdf ==", phone.Wait("opened"));
+                Assert.True(requests.Asked("https://www.chatservice.example:3000/uploads/report.pdf"));
+            }
             phone.Step("back");
             phone.Step("tap recycler_view2 4");
             Assert.StartsWith("== opened: VIEW content://quanodor.droid.provider/external/chart.png image/jpeg ==", phone.Wait("chart.png image/jpeg"));
@@ -242,6 +253,7 @@ namespace QuanoDor.Tests
             phone.Step("tap fileSecond");
             phone.Step("allow");
             phone.Step("cancel");
+            Assert.DoesNotContain("NullReferenceException", File.ReadAllText(Path.Combine(phone.DataDir, "logcat.txt")));
             phone.Step("tap llBuySell");
             phone.Step("tap cancel");
             Assert.Same(socket, phone.Chat().socket);

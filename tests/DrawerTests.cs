@@ -69,7 +69,7 @@ namespace QuanoDor.Tests
             phone.Run(() => Mvx.Resolve<IAlertDialogue>().Show("Note", "Saved."));
             Assert.Contains("dialog: Note: Saved.\n", phone.Screen().Replace("\r", ""));
             Assert.StartsWith("error: no dialog with buttons is shown", phone.Do("ok"));
-            Assert.Contains("dialog: Note: Saved.", phone.Do("back"));
+            Assert.DoesNotContain("dialog:", phone.Step("back"));
             phone = phone.Restart();
             foreach (var answer in new[] { "ok", "cancel" })
             {

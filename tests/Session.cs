@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
@@ -111,6 +112,47 @@ namespace QuanoDor.Tests
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.WriteAllBytes(path, Enumerable.Repeat((byte)'x', size).ToArray());
             return path;
+        }
+    }
+
+    /// <summary>
+    /// While it lives, the app's web requests go to the chat server stand-in through it: each address
+    /// asked for is kept, its scheme included.
+    /// </summary>
+    public sealed class Requests : IWebProxy, IDisposable
+    {
+        readonly IWebProxy _proxy = HttpClient.DefaultProxy, _webProxy = WebRequest.DefaultWebProxy;
+        readonly List<Uri> _asked = new List<Uri>();
+
+        public Requests()
+        {
+            HttpClient.DefaultProxy = WebRequest.DefaultWebProxy = this;
+        }
+
+        public ICredentials Credentials { get; set; }
+
+        public bool Asked(string address)
+        {
+            lock (_asked)
+                return _asked.Contains(new Uri(address));
+        }
+
+        public Uri GetProxy(Uri destination)
+        {
+            lock (_asked)
+                _asked.Add(destination);
+            return _proxy.GetProxy(destination);
+        }
+
+        public bool IsBypassed(Uri host)
+        {
+            return false;
+        }
+
+        public void Dispose()
+        {
+            HttpClient.DefaultProxy = _proxy;
+            WebRequest.DefaultWebProxy = _webProxy;
         }
     }
 

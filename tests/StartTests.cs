@@ -30,8 +30,13 @@ namespace QuanoDor.Tests
             phone.Step("tap login");
             phone.Wait("snackbar: Invalid username or password.");
             phone.Step("type password secret");
-            phone.Step("tap login");
-            string screen = phone.Wait("[0] maria");
+            string screen;
+            using (var requests = new Requests())
+            {
+                phone.Step("tap login");
+                screen = phone.Wait("[0] maria");
+                Assert.True(requests.Asked("https://www.chatserver.example/api/login"));
+            }
             Assert.StartsWith("== MentorListView ==", screen);
             Assert.DoesNotContain("progress:", screen);
         }
@@ -55,7 +60,7 @@ namespace QuanoDor.Tests
             string screen = Session.SignIn(phone: phone).Wait("[1] omar");
             Assert.StartsWith("== MentorListView ==", screen);
             Assert.DoesNotContain("progress:", screen);
-            Session.Admin("version", new { android_version = "1.2", is_mandetory = "N" });
+            Session.Admin("version", new { android_version = "1.0.1", is_mandetory = "N" });
             phone = phone.Restart();
             phone.Wait("upgrade available");
             Assert.StartsWith("== opened: VIEW https://play.google.com/store/apps/details?id=com.brasavel ==", phone.Step("ok"));

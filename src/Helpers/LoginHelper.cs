@@ -80,10 +80,9 @@ namespace QuanoDor.Helpers
                     string iosVersion = (string)jObj["ios_version"];
                     string isMandetory = (string)jObj["is_mandetory"];
                     string applicationVersion = Application.Context.ApplicationContext.PackageManager.GetPackageInfo(Application.Context.ApplicationContext.PackageName, 0).VersionName;
-                    // Versions are compared as single decimal numbers in the invariant culture.
-                    // For example, "1.10" parses as 1.1, which is below "1.9". A version name with
-                    // two dots makes float.Parse throw.
-                    if (float.Parse(applicationVersion, NumberFormatInfo.InvariantInfo) < float.Parse(androidVersion, NumberFormatInfo.InvariantInfo))
+                    // Versions are compared part by part, so "1.10" is above "1.9" and "1.0.1"
+                    // above "1.0".
+                    if (ToVersion(applicationVersion) < ToVersion(androidVersion))
                     {
                         // Only exactly "Y" makes the upgrade mandatory. Any other value, including
                         // "y", takes the optional path.
@@ -198,6 +197,14 @@ namespace QuanoDor.Helpers
 
                 }
             }
+        }
+
+        /// <summary>
+        /// A version name of dot-separated numbers; a lone number is taken as its ".0".
+        /// </summary>
+        static Version ToVersion(string name)
+        {
+            return Version.Parse(name.Contains(".") ? name : name + ".0");
         }
 
     }

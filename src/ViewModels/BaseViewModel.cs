@@ -42,7 +42,7 @@ namespace QuanoDor.ViewModels
             if (isVisible)
                 _timer.Change(1000, 1000);
             else
-                _timer.Change(0, 0);
+                _timer.Change(Timeout.Infinite, Timeout.Infinite);
         }
 
         public void KillMe()

@@ -1,5 +1,6 @@
  using System;
 using System.Collections.Generic;
+using System.Globalization;
 using MvvmCross.Core.Navigation;
 using MvvmCross.Core.ViewModels;
 using Newtonsoft.Json;
@@ -253,7 +254,7 @@ namespace QuanoDor.ViewModels
         /// <summary>
         /// Checks run in order and only the first failure is shown. Prices are only capped at 200.
         /// An end price below the start price, a negative price, an empty currency pair or an empty
-        /// side all pass. Double.Parse uses the current culture and throws on non-numeric text.
+        /// side all pass. A price that is not a number with a '.' decimal point is refused as over 200.
         /// </summary>
         private bool IsValidated()
         {
@@ -266,11 +267,11 @@ namespace QuanoDor.ViewModels
             {
                 snackbar.Show("End Price is required.");
             }
-            else if (Double.Parse(StartPrice) > 200)
+            else if (!Double.TryParse(StartPrice, NumberStyles.Float, CultureInfo.InvariantCulture, out double startPrice) || startPrice > 200)
             {
                 snackbar.Show("Start price cannot be more than 200.");
             }
-            else if (Double.Parse(EndPrice) > 200)
+            else if (!Double.TryParse(EndPrice, NumberStyles.Float, CultureInfo.InvariantCulture, out double endPrice) || endPrice > 200)
             {
                 snackbar.Show("End price cannot be more than 200.");
             }

@@ -150,7 +150,7 @@ namespace QuanoDor.ViewModels
             try
             {
                 FileData file = await CrossFilePicker.Current.PickFile();
-                if (file.DataArray.Length > MaxFileUploadSizeInBytes)
+                if (file != null && file.DataArray.Length > MaxFileUploadSizeInBytes)
                 {
                     Mvx.Resolve<ISnackbar>().Show("Unable to attach file. Attachment size cannot exceed 2MB.");
                     return;
@@ -288,6 +288,11 @@ namespace QuanoDor.ViewModels
                                 }
 
                                 newMessage.userImage = MentorListViewModel.memberMappingList[newMessage.sent_by].image;
+                            }
+                            else
+                            {
+                                newMessage.userName = "";
+                                newMessage.initials = "";
                             }
 
                             if (newMessage.message_type != null && newMessage.message_type.Equals("buysell"))

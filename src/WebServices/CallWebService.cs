@@ -48,12 +48,12 @@ namespace QuanoDor.WebServices
 
                 try
                 {
-                    Uri uri = new Uri(string.Format("http://www.chatserver.example", string.Empty) + urlToAppend);
+                    Uri uri = new Uri(string.Format("https://www.chatserver.example", string.Empty) + urlToAppend);
 
-                    HttpClient client = new HttpClient();
-                    client.DefaultRequestHeaders.Add("Accept", "application/x-www-form-urlencoded");
+                    using HttpClient client = new HttpClient();
+                    client.DefaultRequestHeaders.Add("Accept", "application/json");
                     client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("YOUR_AUTH_TOKEN");
-                    var response = await client.PostAsync(uri, content);
+                    using var response = await client.PostAsync(uri, content);
                     if (response.IsSuccessStatusCode)
                     {
                         var content1 = await response.Content.ReadAsStringAsync();
@@ -102,13 +102,13 @@ namespace QuanoDor.WebServices
                 }
                 try
                 {
-                    Uri uri = new Uri(string.Format("http://www.chatserver.example", string.Empty) + urlToAppend);
+                    Uri uri = new Uri(string.Format("https://www.chatserver.example", string.Empty) + urlToAppend);
 
-                    HttpClient client = new HttpClient();
+                    using HttpClient client = new HttpClient();
                     client.DefaultRequestHeaders.Add("Accept", "application/json");
                     client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("YOUR_AUTH_TOKEN");
 
-                    var response = await client.PostAsync(uri, content);
+                    using var response = await client.PostAsync(uri, content);
                     if (response.IsSuccessStatusCode)
                     {
                         var content1 = await response.Content.ReadAsStringAsync();
@@ -160,11 +160,11 @@ namespace QuanoDor.WebServices
 
                 try
                 {
-                    Uri uri = new Uri(string.Format("http://www.chatserver.example:3000", string.Empty) + urlToAppend);
+                    Uri uri = new Uri(string.Format("https://www.chatserver.example:3000", string.Empty) + urlToAppend);
 
-                    HttpClient client = new HttpClient();
+                    using HttpClient client = new HttpClient();
                     client.DefaultRequestHeaders.Add("Accept", "application/json");
-                    var response = await client.PostAsync(uri, content);
+                    using var response = await client.PostAsync(uri, content);
                     if (response.IsSuccessStatusCode)
                     {
                         var content1 = await response.Content.ReadAsStringAsync();
@@ -214,10 +214,10 @@ namespace QuanoDor.WebServices
 
                 try
                 {
-                    Uri uri = new Uri(string.Format("http://www.chatserver.example:3000", string.Empty) + urlToAppend);
+                    Uri uri = new Uri(string.Format("https://www.chatserver.example:3000", string.Empty) + urlToAppend);
 
-                    var httpClient = new HttpClient();
-                    var response = await httpClient.PostAsync(uri, content);
+                    using var httpClient = new HttpClient();
+                    using var response = await httpClient.PostAsync(uri, content);
 
                     if (response.IsSuccessStatusCode)
                     {
@@ -271,12 +271,12 @@ namespace QuanoDor.WebServices
 
                 try
                 {
-                    Uri uri = new Uri(string.Format("http://www.chatserver.example", string.Empty) + urlToAppend);
-                    HttpClient client = new HttpClient()
+                    Uri uri = new Uri(string.Format("https://www.chatserver.example", string.Empty) + urlToAppend);
+                    using HttpClient client = new HttpClient()
                     {
                         DefaultRequestHeaders = { Authorization = new AuthenticationHeaderValue("YOUR_AUTH_TOKEN")}
                     };
-                     var response = await client.GetAsync(uri);
+                     using var response = await client.GetAsync(uri);
                     if (response.IsSuccessStatusCode)
                     {
                         var content = await response.Content.ReadAsStringAsync();

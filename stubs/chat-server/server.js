@@ -1,12 +1,14 @@
 // Stand-in for the chat client's servers (REST API, socket.io server, uploaded files and profile
 // pictures), which can't be had here. It is reached as the app's HTTP proxy: it answers whatever host
 // a request names and routes by path. Seed data comes from seed.json; messages are kept in memory and
-// uploads in a temporary folder. Only socket.io's polling transport is offered.
+// uploads in a temporary folder. Only socket.io's polling transport is offered. https comes through
+// CONNECT and is answered under the certificate that run.sh made.
 'use strict';
 const http = require('http');
 const fs = require('fs');
 const os = require('os');
 const path = require('path');
+const tls = require('tls');
 
 const uploads = fs.mkdtempSync(path.join(os.tmpdir(), 'chat-uploads-'));
 let db;
@@ -113,6 +115,14 @@ const server = http.createServer((req, res) => {
       send(res, 500, { code: 500, msg: String(e) });
     }
   });
+});
+
+// https requests come as CONNECT tunnels: each is answered with TLS under the certificate that run.sh
+// made (its key and certificate files are the two arguments), then served as any other request.
+const tlsContext = process.argv[3] && tls.createSecureContext({ key: fs.readFileSync(process.argv[2]), cert: fs.readFileSync(process.argv[3]) });
+server.on('connect', (req, socket) => {
+  socket.write('HTTP/1.1 200 Connection Established\r\n\r\n');
+  server.emit('connection', new tls.TLSSocket(socket, { isServer: true, secureContext: tlsContext }));
 });
 
 const io = require('socket.io')(server, { transports: ['polling'] });

@@ -10,7 +10,7 @@ namespace QuanoDor.Droid.Helpers
 	{
 		Context activity;
 		/// <summary>
-		/// Not cancelable and has no buttons, so back and outside touches do not close it.
+		/// Has no buttons, so it is cancelable: back and outside touches close it.
 		/// </summary>
 		public void Show(string title, string message)
 		{
@@ -19,7 +19,7 @@ namespace QuanoDor.Droid.Helpers
 			AlertDialog.Builder alert = new AlertDialog.Builder(ctx);
 			alert.SetTitle(title);
 			alert.SetMessage(message);
-			alert.SetCancelable(false);
+			alert.SetCancelable(true);
 			
 			alert.Create().Show();
 

@@ -91,17 +91,6 @@ namespace QuanoDor.Droid.Utils
             WebClient client = new WebClient();
             string storagepath = Android.OS.Environment.ExternalStorageDirectory.AbsolutePath;
             string fname = System.IO.Path.Combine(storagepath.ToString(), filename);
-            if (!File.Exists(fname))
-            {
-                // The second argument is WebClient's user token, which is handed back in the
-                // completion args. It does not tell WebClient where to save; the handler below
-                // writes the file.
-                client.DownloadDataAsync(new System.Uri(loadURl), fname);// start the content downloading thread
-            }
-            else
-            {
-                downloaducessfully(fname, v);
-            }
             client.DownloadDataCompleted += (s, e) =>
             {
                 // On cancel or error nothing is written and nothing is opened; only a generic
@@ -117,6 +106,17 @@ namespace QuanoDor.Droid.Utils
 
 
             };
+            if (!File.Exists(fname))
+            {
+                // The second argument is WebClient's user token, which is handed back in the
+                // completion args. It does not tell WebClient where to save; the handler above
+                // writes the file.
+                client.DownloadDataAsync(new System.Uri(loadURl), fname);// start the content downloading thread
+            }
+            else
+            {
+                downloaducessfully(fname, v);
+            }
         }
 
         /// <summary>

@@ -222,7 +222,7 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 			{
 				if (!string.IsNullOrEmpty(messagelistimage))
 				{
-					Utility.downloadfile("http://www.chatservice.example:3000" + messagelistimage, buysellimage);
+					Utility.downloadfile("https://www.chatservice.example:3000" + messagelistimage, buysellimage);
 					centerImage.Visibility = Android.Views.ViewStates.Gone;
 				}
 			}
@@ -230,7 +230,7 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 			{
 				if (!string.IsNullOrEmpty(messagebuyselllistimage))
 				{
-					Utility.downloadfile("http://www.chatservice.example:3000" + messagebuyselllistimage, buysellimage);
+					Utility.downloadfile("https://www.chatservice.example:3000" + messagebuyselllistimage, buysellimage);
 					centerImage.Visibility = Android.Views.ViewStates.Gone;
 				}
 			}
@@ -243,14 +243,14 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 			{
 				if (messgaelist != null)
 				{
-					Utility.downloadfile("http://www.chatservice.example:3000" + messgaelist, v);
+					Utility.downloadfile("https://www.chatservice.example:3000" + messgaelist, v);
 				}
 			}
 			else
 			{
 				if (messagebuyselllistposition != null)
 				{
-					Utility.downloadfile("http://www.chatservice.example:3000" + messagebuyselllistposition, v);
+					Utility.downloadfile("https://www.chatservice.example:3000" + messagebuyselllistposition, v);
 				}
 			}
 		}
@@ -487,6 +487,9 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 		public override void OnRequestPermissionsResult(int requestCode, string[] permissions, [GeneratedEnum] Android.Content.PM.Permission[] grantResults)
 		{
 			base.OnRequestPermissionsResult(requestCode, permissions, grantResults);
+			// An interrupted request answers with no results: nothing was granted or denied.
+			if (grantResults.Length == 0)
+				return;
 
 			if (requestCode == 1)
 			{

@@ -39,9 +39,9 @@ namespace QuanoDor.Droid.Fragments.Menu
         private FrameLayout _framelayout;
         private TextView _nameofuser;
         /// <summary>
-        /// Static, so it keeps the most recent inflater context across instances.
+        /// The inflater context of this fragment's view.
         /// </summary>
-        private static Context activity;
+        private Context activity;
         private ImageView _userimage;
         public string UserImage { get; set; }
 
