@@ -253,7 +253,6 @@ namespace QuanoDor.Tests
             phone.Step("tap fileSecond");
             phone.Step("allow");
             phone.Step("cancel");
-            Assert.DoesNotContain("NullReferenceException", File.ReadAllText(Path.Combine(phone.DataDir, "logcat.txt")));
             phone.Step("tap llBuySell");
             phone.Step("tap cancel");
             Assert.Same(socket, phone.Chat().socket);

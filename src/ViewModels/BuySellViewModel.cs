@@ -254,7 +254,7 @@ namespace QuanoDor.ViewModels
         /// <summary>
         /// Checks run in order and only the first failure is shown. Prices are only capped at 200.
         /// An end price below the start price, a negative price, an empty currency pair or an empty
-        /// side all pass. A price that is not a number with a '.' decimal point is refused as over 200.
+        /// side all pass. A price that is no plain number ('.' as its decimal point) gets the over-200 message.
         /// </summary>
         private bool IsValidated()
         {
