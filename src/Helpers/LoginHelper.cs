@@ -9,7 +9,6 @@ using MvvmCross.Platform;
 using MvvmCross.Platform.Droid.Platform;
 using Android.App;
 using Android.Content.PM;
-using System.Globalization;
 using Acr.UserDialogs;
 using QuanoDor.ViewModels;
 using Android.Content;
