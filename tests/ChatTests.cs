@@ -7,7 +7,7 @@ using Xunit;
 
 namespace QuanoDor.Tests
 {
-    /// <summary>J4 to J14 and J21: the chat room, with the chat server stand-in behind it.</summary>
+    /// <summary>The chat room, with the chat server stand-in behind it.</summary>
     public class ChatTests
     {
         static string Date(string timestamp)

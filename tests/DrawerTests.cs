@@ -11,7 +11,7 @@ using Xunit;
 
 namespace QuanoDor.Tests
 {
-    /// <summary>J15, J16, J17 and J19: the drawer, Help &amp; Feedback, the dialog service and the row templates.</summary>
+    /// <summary>The drawer, Help &amp; Feedback, the dialog service and the row templates.</summary>
     public class DrawerTests
     {
         static Device.Phone OpenDrawer(string user)

@@ -15,7 +15,7 @@ using Xunit;
 
 namespace QuanoDor.Tests
 {
-    /// <summary>J20: the helpers, called as the app calls them.</summary>
+    /// <summary>The helpers, called as the app calls them.</summary>
     public class HelperTests
     {
         [Fact]

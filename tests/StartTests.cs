@@ -6,7 +6,7 @@ using Xunit;
 
 namespace QuanoDor.Tests
 {
-    /// <summary>J1, J2, J3 and J18: from the start to a chat room.</summary>
+    /// <summary>From the start to a chat room.</summary>
     public class StartTests
     {
         [Fact]
