@@ -457,17 +457,11 @@ namespace Android.Support.V7.Widget
         }
 
         public int ItemCount => Recycler?.GetAdapter()?.ItemCount ?? 0;
-        public int ChildCount => ItemCount == 0 ? 0 : FindLastVisibleItemPosition() - First + 1;
         int First => Math.Max(0, Math.Min(_first, ItemCount - Rows));
 
         public int FindFirstVisibleItemPosition()
         {
             return ItemCount == 0 ? -1 : First;
-        }
-
-        public int FindFirstCompletelyVisibleItemPosition()
-        {
-            return FindFirstVisibleItemPosition();
         }
 
         public int FindLastVisibleItemPosition()

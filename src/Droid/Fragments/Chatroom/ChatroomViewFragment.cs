@@ -56,11 +56,11 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 		Android.Support.V7.Widget.Toolbar toolbar;
 		public CustomTextView noRecordFoundBuySell;
 		TextView popup_item_buy_sell, popup_item_all;
-		public static bool a;
+		public static bool attachmentInAllList;
 		public static bool buysellBool;
-		public static string messagelistposition = "";
+		public static string messagelistfileurl = "";
 		public static string messagelistimage = "";
-		public static string messagebuyselllistposition = "";
+		public static string messagebuyselllistfileurl = "";
 		public static string messagebuyselllistimage = "";
 		public static View passedView, buysellView;
 		public static ImageView circleHideVisibility;
@@ -74,7 +74,7 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 		PopupWindow popupwindow_obj;
 		Context activity;
 		int e4e4e4, d9l00e, white_color;
-		Android.Graphics.Color color_000000, color_d9l00e, color_e4e4e4;
+		Android.Graphics.Color color_white, color_d9l00e, color_e4e4e4;
 		View view;
 		public CustomEditText messageTV;
 		public ChatRoomAdapter adapter;
@@ -109,8 +109,8 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 			HasOptionsMenu = true;
 			activity = Mvx.Resolve<IMvxAndroidCurrentTopActivity>().Activity;
 			var inputMethod = (InputMethodManager)inflater.Context.GetSystemService(Context.InputMethodService);
-			var view3 = Mvx.Resolve<IMvxAndroidCurrentTopActivity>().Activity;
-			IBinder binder = view3.CurrentFocus == null ? null : (view3.CurrentFocus).WindowToken;
+			var currentActivity = Mvx.Resolve<IMvxAndroidCurrentTopActivity>().Activity;
+			IBinder binder = currentActivity.CurrentFocus == null ? null : currentActivity.CurrentFocus.WindowToken;
 			inputMethod.HideSoftInputFromWindow(binder, HideSoftInputFlags.None);
 
 			recyclerView = view.FindViewById<MvxRecyclerView>(Resource.Id.recycler_view2);
@@ -128,7 +128,7 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 			white_color = ContextCompat.GetColor(Context, Resource.Color.white_color);
 			color_e4e4e4 = new Android.Graphics.Color(e4e4e4);
 			color_d9l00e = new Android.Graphics.Color(d9l00e);
-			color_000000 = new Android.Graphics.Color(white_color);
+			color_white = new Android.Graphics.Color(white_color);
 			photoFirst = view.FindViewById<LinearLayout>(Resource.Id.photoFirst);
 			fileSecond = view.FindViewById<LinearLayout>(Resource.Id.fileSecond);
 			sendThird = view.FindViewById<LinearLayout>(Resource.Id.sendThird);
@@ -237,9 +237,9 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 		}
 
 
-		public static void loadurlfrommessgaelist(bool a, string messgaelist, string messagebuyselllistposition, View v)
+		public static void loadurlfrommessgaelist(bool attachmentInAllList, string messgaelist, string messagebuyselllistfileurl, View v)
 		{
-			if (a == true)
+			if (attachmentInAllList == true)
 			{
 				if (messgaelist != null)
 				{
@@ -248,9 +248,9 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 			}
 			else
 			{
-				if (messagebuyselllistposition != null)
+				if (messagebuyselllistfileurl != null)
 				{
-					Utility.downloadfile("https://www.chatservice.example:3000" + messagebuyselllistposition, v);
+					Utility.downloadfile("https://www.chatservice.example:3000" + messagebuyselllistfileurl, v);
 				}
 			}
 		}
@@ -304,7 +304,7 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 					popup_item_all.SetTextColor(color_d9l00e);
 
 					popup_item_buy_sell.SetBackgroundColor(Android.Graphics.Color.Transparent);
-					popup_item_buy_sell.SetTextColor(color_000000);
+					popup_item_buy_sell.SetTextColor(color_white);
 				}
 				else
 				{
@@ -312,7 +312,7 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 					popup_item_buy_sell.SetTextColor(color_d9l00e);
 
 					popup_item_all.SetBackgroundColor(Android.Graphics.Color.Transparent);
-					popup_item_all.SetTextColor(color_000000);
+					popup_item_all.SetTextColor(color_white);
 				}
 
 			}
@@ -341,13 +341,8 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 					popup_item_all.SetTextColor(color_d9l00e);
 
 					popup_item_buy_sell.SetBackgroundColor(Android.Graphics.Color.Transparent);
-					popup_item_buy_sell.SetTextColor(color_000000);
-					Handler h = new Handler();
-					Action myAction = () =>
-					{
-						popupwindow_obj.Dismiss();
-					};
-					h.PostDelayed(myAction, 80);
+					popup_item_buy_sell.SetTextColor(color_white);
+					new Handler().PostDelayed(() => popupwindow_obj.Dismiss(), 80);
 
 
 
@@ -369,13 +364,8 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 					popup_item_buy_sell.SetTextColor(color_d9l00e);
 
 					popup_item_all.SetBackgroundColor(Android.Graphics.Color.Transparent);
-					popup_item_all.SetTextColor(color_000000);
-					Handler hh = new Handler();
-					Action myAction2 = () =>
-					{
-						popupwindow_obj.Dismiss();
-					};
-					hh.PostDelayed(myAction2, 80);
+					popup_item_all.SetTextColor(color_white);
+					new Handler().PostDelayed(() => popupwindow_obj.Dismiss(), 80);
 
 
 					ViewModel.AllBuySellSelectionCommand.Execute(null);
@@ -471,7 +461,7 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 				messageTV.FocusableInTouchMode = true;
 				messageTV.Focusable = true;
 				messageTV.SetCursorVisible(true);
-				messageTV.AddTextChangedListener(new AccountUpdater());
+				messageTV.AddTextChangedListener(new MessageTextWatcher());
 			}
 			else
 			{
@@ -521,7 +511,7 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 			{
 				if (grantResults[0] == Permission.Granted)
 				{
-					loadurlfrommessgaelist(a, messagelistposition, messagebuyselllistposition, passedView);
+					loadurlfrommessgaelist(attachmentInAllList, messagelistfileurl, messagebuyselllistfileurl, passedView);
 				}
 				else if (grantResults[0] == Permission.Denied)
 				{
@@ -543,7 +533,7 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 			}
 		}
 
-		private class AccountUpdater : Object, Android.Text.ITextWatcher
+		private class MessageTextWatcher : Object, Android.Text.ITextWatcher
 		{
 			string afterTextChanged = "";
 			string beforeTextChanged = "";
@@ -1110,7 +1100,7 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 				public void OnClick(View v)
 				{
 					buysellView = v;
-					buysellBool = viewModel.SelectedItem.Equals("All") ? true : false;
+					buysellBool = viewModel.SelectedItem.Equals("All");
 					circleHideVisibility = download_buy_sell_right;
 					viewModel.IsNeedToDisconnect = false;
 
@@ -1164,7 +1154,7 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 				public void OnClick(View v)
 				{
 					buysellView = v;
-					buysellBool = viewModel.SelectedItem.Equals("All") ? true : false;
+					buysellBool = viewModel.SelectedItem.Equals("All");
 					circleHideVisibility = download_buy_sell_left;
 
 					viewModel.IsNeedToDisconnect = false;
@@ -1218,28 +1208,28 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 				{
 					viewModel.IsNeedToDisconnect = false;
 					passedView = v;
-					a = viewModel.SelectedItem.Equals("All") ? true : false;
+					attachmentInAllList = viewModel.SelectedItem.Equals("All");
 
 					if (viewModel.SelectedItem.Equals("All"))
 					{
-						messagelistposition = viewModel.MessagesList[Position].file_url;
+						messagelistfileurl = viewModel.MessagesList[Position].file_url;
 
 						if (viewModel.MessagesList[Position].file_url != null)
 						{
 							if (Utility.isPermissionGranted(mainActivity, Manifest.Permission.WriteExternalStorage))
-								loadurlfrommessgaelist(a, messagelistposition, messagebuyselllistposition, passedView);
+								loadurlfrommessgaelist(attachmentInAllList, messagelistfileurl, messagebuyselllistfileurl, passedView);
 							else
 								Utility.requestPermission(mainActivity, 3, Manifest.Permission.WriteExternalStorage, false);
 						}
 					}
 					else
 					{
-						messagebuyselllistposition = viewModel.MessagesBuySellList[Position].file_url;
+						messagebuyselllistfileurl = viewModel.MessagesBuySellList[Position].file_url;
 
 						if (viewModel.MessagesBuySellList[Position].file_url != null)
 						{
 							if (Utility.isPermissionGranted(mainActivity, Manifest.Permission.WriteExternalStorage))
-								loadurlfrommessgaelist(a, messagelistposition, messagebuyselllistposition, passedView);
+								loadurlfrommessgaelist(attachmentInAllList, messagelistfileurl, messagebuyselllistfileurl, passedView);
 							else
 								Utility.requestPermission(mainActivity, 3, Manifest.Permission.WriteExternalStorage, false);
 						}
@@ -1269,15 +1259,15 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 				{
 					viewModel.IsNeedToDisconnect = false;
 					passedView = v;
-					a = viewModel.SelectedItem.Equals("All") ? true : false;
+					attachmentInAllList = viewModel.SelectedItem.Equals("All");
 
 					if (viewModel.SelectedItem.Equals("All"))
 					{
 						if (viewModel.MessagesList[Position].file_url != null)
 						{
-							messagelistposition = viewModel.MessagesList[Position].file_url;
+							messagelistfileurl = viewModel.MessagesList[Position].file_url;
 							if (Utility.isPermissionGranted(mainActivity, Manifest.Permission.WriteExternalStorage))
-								loadurlfrommessgaelist(a, messagelistposition, messagebuyselllistposition, passedView);
+								loadurlfrommessgaelist(attachmentInAllList, messagelistfileurl, messagebuyselllistfileurl, passedView);
 							else
 								Utility.requestPermission(mainActivity, 3, Manifest.Permission.WriteExternalStorage, false);
 						}
@@ -1286,9 +1276,9 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 					{
 						if (viewModel.MessagesBuySellList[Position].file_url != null)
 						{
-							messagebuyselllistposition = viewModel.MessagesBuySellList[Position].file_url;
+							messagebuyselllistfileurl = viewModel.MessagesBuySellList[Position].file_url;
 							if (Utility.isPermissionGranted(mainActivity, Manifest.Permission.WriteExternalStorage))
-								loadurlfrommessgaelist(a, messagelistposition, messagebuyselllistposition, passedView);
+								loadurlfrommessgaelist(attachmentInAllList, messagelistfileurl, messagebuyselllistfileurl, passedView);
 							else
 								Utility.requestPermission(mainActivity, 3, Manifest.Permission.WriteExternalStorage, false);
 						}
@@ -1320,28 +1310,28 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 				{
 					viewModel.IsNeedToDisconnect = false;
 					passedView = v;
-					a = viewModel.SelectedItem.Equals("All") ? true : false;
+					attachmentInAllList = viewModel.SelectedItem.Equals("All");
 
 					if (viewModel.SelectedItem.Equals("All"))
 					{
-						messagelistposition = viewModel.MessagesList[Position].file_url;
+						messagelistfileurl = viewModel.MessagesList[Position].file_url;
 
 						if (viewModel.MessagesList[Position].file_url != null)
 						{
 							if (Utility.isPermissionGranted(mainActivity, Manifest.Permission.WriteExternalStorage))
-								loadurlfrommessgaelist(a, messagelistposition, messagebuyselllistposition, passedView);
+								loadurlfrommessgaelist(attachmentInAllList, messagelistfileurl, messagebuyselllistfileurl, passedView);
 							else
 								Utility.requestPermission(mainActivity, 3, Manifest.Permission.WriteExternalStorage, false);
 						}
 					}
 					else
 					{
-						messagebuyselllistposition = viewModel.MessagesBuySellList[Position].file_url;
+						messagebuyselllistfileurl = viewModel.MessagesBuySellList[Position].file_url;
 
 						if (viewModel.MessagesBuySellList[Position].file_url != null)
 						{
 							if (Utility.isPermissionGranted(mainActivity, Manifest.Permission.WriteExternalStorage))
-								loadurlfrommessgaelist(a, messagelistposition, messagebuyselllistposition, passedView);
+								loadurlfrommessgaelist(attachmentInAllList, messagelistfileurl, messagebuyselllistfileurl, passedView);
 							else
 								Utility.requestPermission(mainActivity, 3, Manifest.Permission.WriteExternalStorage, false);
 						}
@@ -1371,15 +1361,15 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 				{
 					viewModel.IsNeedToDisconnect = false;
 					passedView = v;
-					a = viewModel.SelectedItem.Equals("All") ? true : false;
+					attachmentInAllList = viewModel.SelectedItem.Equals("All");
 
 					if (viewModel.SelectedItem.Equals("All"))
 					{
 						if (viewModel.MessagesList[Position].file_url != null)
 						{
-							messagelistposition = viewModel.MessagesList[Position].file_url;
+							messagelistfileurl = viewModel.MessagesList[Position].file_url;
 							if (Utility.isPermissionGranted(mainActivity, Manifest.Permission.WriteExternalStorage))
-								loadurlfrommessgaelist(a, messagelistposition, messagebuyselllistposition, passedView);
+								loadurlfrommessgaelist(attachmentInAllList, messagelistfileurl, messagebuyselllistfileurl, passedView);
 							else
 								Utility.requestPermission(mainActivity, 3, Manifest.Permission.WriteExternalStorage, false);
 						}
@@ -1388,9 +1378,9 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 					{
 						if (viewModel.MessagesBuySellList[Position].file_url != null)
 						{
-							messagebuyselllistposition = viewModel.MessagesBuySellList[Position].file_url;
+							messagebuyselllistfileurl = viewModel.MessagesBuySellList[Position].file_url;
 							if (Utility.isPermissionGranted(mainActivity, Manifest.Permission.WriteExternalStorage))
-								loadurlfrommessgaelist(a, messagelistposition, messagebuyselllistposition, v);
+								loadurlfrommessgaelist(attachmentInAllList, messagelistfileurl, messagebuyselllistfileurl, v);
 							else
 								Utility.requestPermission(mainActivity, 3, Manifest.Permission.WriteExternalStorage, false);
 						}
@@ -1453,7 +1443,7 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 				base.OnScrolled(recyclerView, dx, dy);
 				int currentFirstVisible = LayoutManager.FindFirstVisibleItemPosition();
 				Console.WriteLine("", "currentFirstVisible" + currentFirstVisible);
-				Console.WriteLine("", "a" + a.ToString());
+				Console.WriteLine("", "attachmentInAllList" + attachmentInAllList.ToString());
 
 				if (currentFirstVisible == 0)
 				{
@@ -1552,12 +1542,9 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 		{
 			setBottomView();
 			LinearLayoutManager layoutManager = (LinearLayoutManager)recyclerView.GetLayoutManager();
-			int visibleItemCount = layoutManager.ChildCount;
-			int totalItemCount = layoutManager.ItemCount;
-			int FirstVisibleItemPosition = layoutManager.FindFirstCompletelyVisibleItemPosition();
-			int LastVisibleItemPosition = layoutManager.FindLastCompletelyVisibleItemPosition();
+			int lastCompletelyVisibleItemPosition = layoutManager.FindLastCompletelyVisibleItemPosition();
 
-			int lastCompletelyVisiableItemPosition = layoutManager.FindLastVisibleItemPosition();
+			int lastVisibleItemPosition = layoutManager.FindLastVisibleItemPosition();
 
 
 			if (ViewModel.SelectedItem.Equals("All"))
@@ -1580,7 +1567,7 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 					}
 					else
 					{
-						if (LastVisibleItemPosition == ViewModel.MessagesList.Count - 2)
+						if (lastCompletelyVisibleItemPosition == ViewModel.MessagesList.Count - 2)
 						{
 							if (isNeedToScroll)
 							{
@@ -1616,7 +1603,7 @@ namespace QuanoDor.Droid.Fragments.Chatroom
 					}
 					else
 					{
-						if (lastCompletelyVisiableItemPosition == ViewModel.MessagesBuySellList.Count - 2)
+						if (lastVisibleItemPosition == ViewModel.MessagesBuySellList.Count - 2)
 						{
 
 							if (isNeedToScroll)
