@@ -28,7 +28,7 @@ namespace QuanoDor.WebServices
         {
             if (_progressDialogue == null)
             {
-                _progressDialogue = MvvmCross.Platform.Mvx.Resolve<QuanoDor.Interfaces.IProgressDialogue>();
+                _progressDialogue = Mvx.Resolve<QuanoDor.Interfaces.IProgressDialogue>();
             }
         }
         #endregion
@@ -48,7 +48,7 @@ namespace QuanoDor.WebServices
 
                 try
                 {
-                    Uri uri = new Uri(string.Format("https://www.chatserver.example", string.Empty) + urlToAppend);
+                    Uri uri = new Uri("https://www.chatserver.example" + urlToAppend);
 
                     using HttpClient client = new HttpClient();
                     client.DefaultRequestHeaders.Add("Accept", "application/json");
@@ -56,8 +56,8 @@ namespace QuanoDor.WebServices
                     using var response = await client.PostAsync(uri, content);
                     if (response.IsSuccessStatusCode)
                     {
-                        var content1 = await response.Content.ReadAsStringAsync();
-                        JObject mainObject = JObject.Parse(content1);
+                        var responseContent = await response.Content.ReadAsStringAsync();
+                        JObject mainObject = JObject.Parse(responseContent);
                         if(isLoaderClose)
                             CloseLoadingIndicator();
                         _responseListener.OnSuccess(mainObject, serviceName);
@@ -66,7 +66,7 @@ namespace QuanoDor.WebServices
                     {
                         CloseLoadingIndicator();
 
-                        if (await MvvmCross.Platform.Mvx.Resolve<Acr.UserDialogs.IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
+                        if (await Mvx.Resolve<IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
                         {
                             WsCallPost(content, urlToAppend, serviceName, shouldLoadingShow, isLoaderClose);
                         }
@@ -75,7 +75,7 @@ namespace QuanoDor.WebServices
                 catch (Exception ex)
                 {
                     CloseLoadingIndicator();
-                    if (await MvvmCross.Platform.Mvx.Resolve<Acr.UserDialogs.IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
+                    if (await Mvx.Resolve<IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
                     {
                         WsCallPost(content, urlToAppend, serviceName, shouldLoadingShow, isLoaderClose);
                     }
@@ -83,7 +83,7 @@ namespace QuanoDor.WebServices
             }
             else
             {
-                if (await MvvmCross.Platform.Mvx.Resolve<Acr.UserDialogs.IUserDialogs>().ConfirmAsync("No internet connection.", "Alert!", "Try Again", "Cancel"))
+                if (await Mvx.Resolve<IUserDialogs>().ConfirmAsync("No internet connection.", "Alert!", "Try Again", "Cancel"))
                 {
                     WsCallPost(content, urlToAppend, serviceName, shouldLoadingShow, isLoaderClose);
                 }
@@ -102,7 +102,7 @@ namespace QuanoDor.WebServices
                 }
                 try
                 {
-                    Uri uri = new Uri(string.Format("https://www.chatserver.example", string.Empty) + urlToAppend);
+                    Uri uri = new Uri("https://www.chatserver.example" + urlToAppend);
 
                     using HttpClient client = new HttpClient();
                     client.DefaultRequestHeaders.Add("Accept", "application/json");
@@ -111,8 +111,8 @@ namespace QuanoDor.WebServices
                     using var response = await client.PostAsync(uri, content);
                     if (response.IsSuccessStatusCode)
                     {
-                        var content1 = await response.Content.ReadAsStringAsync();
-                        JObject mainObject = JObject.Parse(content1);
+                        var responseContent = await response.Content.ReadAsStringAsync();
+                        JObject mainObject = JObject.Parse(responseContent);
                         if (isLoaderClose)
                             CloseLoadingIndicator();
                         _responseListener.OnSuccess(mainObject, serviceName);
@@ -121,7 +121,7 @@ namespace QuanoDor.WebServices
                     {
                         CloseLoadingIndicator();
 
-                        if (await MvvmCross.Platform.Mvx.Resolve<Acr.UserDialogs.IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
+                        if (await Mvx.Resolve<IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
                         {
                             WsCallPost(content, urlToAppend, serviceName, shouldLoadingShow, isLoaderClose);
                         }
@@ -130,7 +130,7 @@ namespace QuanoDor.WebServices
                 catch (Exception ex)
                 {
                     CloseLoadingIndicator();
-                    if (await MvvmCross.Platform.Mvx.Resolve<Acr.UserDialogs.IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
+                    if (await Mvx.Resolve<IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
                     {
                         WsCallPost(content, urlToAppend, serviceName, shouldLoadingShow, isLoaderClose);
                     }
@@ -138,7 +138,7 @@ namespace QuanoDor.WebServices
             }
             else
             {
-                if (await MvvmCross.Platform.Mvx.Resolve<Acr.UserDialogs.IUserDialogs>().ConfirmAsync("No internet connection.", "Alert!", "Try Again", "Cancel"))
+                if (await Mvx.Resolve<IUserDialogs>().ConfirmAsync("No internet connection.", "Alert!", "Try Again", "Cancel"))
                 {
                     WsCallPost(content, urlToAppend, serviceName, shouldLoadingShow, isLoaderClose);
                 }
@@ -160,15 +160,15 @@ namespace QuanoDor.WebServices
 
                 try
                 {
-                    Uri uri = new Uri(string.Format("https://www.chatserver.example:3000", string.Empty) + urlToAppend);
+                    Uri uri = new Uri("https://www.chatserver.example:3000" + urlToAppend);
 
                     using HttpClient client = new HttpClient();
                     client.DefaultRequestHeaders.Add("Accept", "application/json");
                     using var response = await client.PostAsync(uri, content);
                     if (response.IsSuccessStatusCode)
                     {
-                        var content1 = await response.Content.ReadAsStringAsync();
-                        JObject mainObject = JObject.Parse(content1);
+                        var responseContent = await response.Content.ReadAsStringAsync();
+                        JObject mainObject = JObject.Parse(responseContent);
                         if (isLoaderClose)
                             CloseLoadingIndicator();
                         _responseListener.OnSuccess(mainObject, serviceName);
@@ -177,7 +177,7 @@ namespace QuanoDor.WebServices
                     {
                         CloseLoadingIndicator();
 
-                        if (await MvvmCross.Platform.Mvx.Resolve<Acr.UserDialogs.IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
+                        if (await Mvx.Resolve<IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
                         {
                             WsCallPostSocket(content, urlToAppend, serviceName, shouldLoadingShow, isLoaderClose);
                         }
@@ -187,7 +187,7 @@ namespace QuanoDor.WebServices
                 {
                     Console.WriteLine(ex);
                     CloseLoadingIndicator();
-                    if (await MvvmCross.Platform.Mvx.Resolve<Acr.UserDialogs.IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
+                    if (await Mvx.Resolve<IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
                     {
                         WsCallPostSocket(content, urlToAppend, serviceName, shouldLoadingShow, isLoaderClose);
                     }
@@ -195,7 +195,7 @@ namespace QuanoDor.WebServices
             }
             else
             {
-                if (await MvvmCross.Platform.Mvx.Resolve<Acr.UserDialogs.IUserDialogs>().ConfirmAsync("No internet connection.", "Alert!", "Try Again", "Cancel"))
+                if (await Mvx.Resolve<IUserDialogs>().ConfirmAsync("No internet connection.", "Alert!", "Try Again", "Cancel"))
                 {
                     WsCallPostSocket(content, urlToAppend, serviceName, shouldLoadingShow, isLoaderClose);
                 }
@@ -214,15 +214,15 @@ namespace QuanoDor.WebServices
 
                 try
                 {
-                    Uri uri = new Uri(string.Format("https://www.chatserver.example:3000", string.Empty) + urlToAppend);
+                    Uri uri = new Uri("https://www.chatserver.example:3000" + urlToAppend);
 
                     using var httpClient = new HttpClient();
                     using var response = await httpClient.PostAsync(uri, content);
 
                     if (response.IsSuccessStatusCode)
                     {
-                        var content1 = await response.Content.ReadAsStringAsync();
-                        JObject mainObject = JObject.Parse(content1);
+                        var responseContent = await response.Content.ReadAsStringAsync();
+                        JObject mainObject = JObject.Parse(responseContent);
                         if (isLoaderClose)
                             CloseLoadingIndicator();
                         _responseListener.OnSuccess(mainObject, serviceName);
@@ -231,7 +231,7 @@ namespace QuanoDor.WebServices
                     {
                         CloseLoadingIndicator();
 
-                        if (await MvvmCross.Platform.Mvx.Resolve<Acr.UserDialogs.IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
+                        if (await Mvx.Resolve<IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
                         {
                             WsCallPostSocket(content, urlToAppend, serviceName, shouldLoadingShow, isLoaderClose);
                         }
@@ -240,7 +240,7 @@ namespace QuanoDor.WebServices
                 catch (Exception ex)
                 {
                     CloseLoadingIndicator();
-                    if (await MvvmCross.Platform.Mvx.Resolve<Acr.UserDialogs.IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
+                    if (await Mvx.Resolve<IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
                     {
                         WsCallPostSocket(content, urlToAppend, serviceName, shouldLoadingShow, isLoaderClose);
                     }
@@ -248,7 +248,7 @@ namespace QuanoDor.WebServices
             }
             else
             {
-                if (await MvvmCross.Platform.Mvx.Resolve<Acr.UserDialogs.IUserDialogs>().ConfirmAsync("No internet connection.", "Alert!", "Try Again", "Cancel"))
+                if (await Mvx.Resolve<IUserDialogs>().ConfirmAsync("No internet connection.", "Alert!", "Try Again", "Cancel"))
                 {
                     WsCallPostSocket(content, urlToAppend, serviceName, shouldLoadingShow, isLoaderClose);
                 }
@@ -271,7 +271,7 @@ namespace QuanoDor.WebServices
 
                 try
                 {
-                    Uri uri = new Uri(string.Format("https://www.chatserver.example", string.Empty) + urlToAppend);
+                    Uri uri = new Uri("https://www.chatserver.example" + urlToAppend);
                     using HttpClient client = new HttpClient()
                     {
                         DefaultRequestHeaders = { Authorization = new AuthenticationHeaderValue("YOUR_AUTH_TOKEN")}
@@ -289,7 +289,7 @@ namespace QuanoDor.WebServices
                     {
                         CloseLoadingIndicator();
 
-                        if (await MvvmCross.Platform.Mvx.Resolve<Acr.UserDialogs.IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
+                        if (await Mvx.Resolve<IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
                         {
                             wsCallGet(urlToAppend, serviceName, shouldLoadingShow, isLoaderClose);
                         }
@@ -298,7 +298,7 @@ namespace QuanoDor.WebServices
                 catch (Exception ex)
                 {
                     CloseLoadingIndicator();
-                    if (await MvvmCross.Platform.Mvx.Resolve<Acr.UserDialogs.IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
+                    if (await Mvx.Resolve<IUserDialogs>().ConfirmAsync("Something went wrong.", "Alert!", "Try Again", "Cancel"))
                     {
                         wsCallGet(urlToAppend, serviceName, shouldLoadingShow, isLoaderClose);
                     }
@@ -306,7 +306,7 @@ namespace QuanoDor.WebServices
             }
             else
             {
-                if (await MvvmCross.Platform.Mvx.Resolve<Acr.UserDialogs.IUserDialogs>().ConfirmAsync("No internet connection.", "Alert!", "Try Again", "Cancel"))
+                if (await Mvx.Resolve<IUserDialogs>().ConfirmAsync("No internet connection.", "Alert!", "Try Again", "Cancel"))
                 {
                     wsCallGet(urlToAppend, serviceName, shouldLoadingShow, isLoaderClose);
                 }
