@@ -4,7 +4,7 @@ using MvvmCross.Platform.IoC;
 
 namespace QuanoDor
 {
-    public class App : MvvmCross.Core.ViewModels.MvxApplication
+    public class App : MvxApplication
     {
         #region Fields
         public static bool isNeedToCallWs = true;
@@ -13,9 +13,8 @@ namespace QuanoDor
         public App()
         {
             #region IoC
-            var builder = this.CreatableTypes().EndingWith("Service").AsInterfaces().RegisterAsLazySingleton();
-            var appStart = new CustomAppStart();
-            RegisterAppStart(appStart);
+            this.CreatableTypes().EndingWith("Service").AsInterfaces().RegisterAsLazySingleton();
+            RegisterAppStart(new CustomAppStart());
             #endregion
         }
     }

@@ -73,7 +73,7 @@ namespace QuanoDor.Helpers
                     // Login state and profile are saved before the version check, so they remain
                     // even if the user is sent away to upgrade.
                     pref.PutBool(Constants.IsLoginKey,true);
-                    JObject profileData = (JObject)((JObject)jObj["data"])["profile_details"];
+                    JObject profileData = (JObject)jObj["data"]["profile_details"];
                     pref.PutString(Constants.UserProfileKey, profileData.ToString());
                     string androidVersion = (string)jObj["android_version"];
                     string iosVersion = (string)jObj["ios_version"];

@@ -202,8 +202,7 @@ namespace QuanoDor.ViewModels
             SelectedId = parameter["id"];
             Type = parameter["type"];
             MentorId = parameter["mentor_id"];
-            string getMentorJsonArray = parameter["getJsonArray"];
-            getJsonArray = JArray.Parse(getMentorJsonArray);
+            getJsonArray = JArray.Parse(parameter["getJsonArray"]);
             PageTitle = parameter["title"];
         }
 

@@ -80,7 +80,6 @@ namespace QuanoDor.WebServices
 		{
 
 			QuanoDor.Interfaces.ISharedPref sharedPref = MvvmCross.Platform.Mvx.Resolve<QuanoDor.Interfaces.ISharedPref>();
-			JObject myData = JObject.Parse(sharedPref.GetString("UserProfileData"));
 
 			var usertype = sharedPref.GetString("UserType");
 			return "/api/getmentorsbyuserid-web/" + getusrid() + "/" + usertype;  
