@@ -573,34 +573,6 @@ namespace Android.Preferences
     }
 }
 
-namespace Android.Webkit
-{
-    public class MimeTypeMap
-    {
-        static readonly Dictionary<string, string> Types = new Dictionary<string, string>
-        {
-            { "jpg", "image/jpeg" }, { "jpeg", "image/jpeg" }, { "png", "image/png" }, { "gif", "image/gif" },
-            { "pdf", "application/pdf" }, { "txt", "text/plain" }, { "doc", "application/msword" },
-            { "xls", "application/vnd.ms-excel" }
-        };
-
-        public static MimeTypeMap Singleton { get; } = new MimeTypeMap();
-
-        /// <summary>The lower-case extension of the url's last path segment, or "".</summary>
-        public static string GetFileExtensionFromUrl(string url)
-        {
-            string name = url.Split('?', '#')[0].Split('/').Last();
-            int dot = name.LastIndexOf('.');
-            return dot < 0 ? "" : name.Substring(dot + 1).ToLowerInvariant();
-        }
-
-        public string GetExtensionFromMimeType(string mimeType)
-        {
-            return Types.FirstOrDefault(p => p.Value == mimeType).Key;
-        }
-    }
-}
-
 namespace Android.Views.InputMethods
 {
     public enum HideSoftInputFlags

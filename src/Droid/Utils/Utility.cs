@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Support.V4.App;
 using Android.Support.V4.Content;
 using Android.Support.V7.App;
-using Android.Webkit;
 using Android.Widget;
 using MvvmCross.Platform;
 using MvvmCross.Platform.Droid.Platform;
@@ -39,12 +38,6 @@ namespace QuanoDor.Droid.Utils
             // flag the intent carries. The viewer needs the grant to read the content URI.
             intent.SetFlags(ActivityFlags.GrantReadUriPermission);
             //Checking the MimeType of the File , because of Opening the exact file like- (photo/word/gif/pdf/ppt etc.)
-
-            var mimetypetest = MimeTypeMap.Singleton;
-            //Getting the ExtensionFromURI  
-            string extestion = MimeTypeMap.GetFileExtensionFromUrl(imageAssetDirUri.ToString());
-
-            string Mimetype = MimeTypeMap.Singleton.GetExtensionFromMimeType(extestion);
 
             if (filename.Contains(".gif"))
             {

@@ -17,7 +17,6 @@ using Android.Text;
 using Android.Util;
 using Android.Views;
 using Android.Views.InputMethods;
-using Android.Webkit;
 using Android.Widget;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Binding.Droid.BindingContext;
